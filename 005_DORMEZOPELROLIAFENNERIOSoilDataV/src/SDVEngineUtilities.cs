@@ -1552,6 +1552,6 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine {
             public string MonthEnd="";
         }
 // ------------------------------------------
-        public enum SDVDatabaseModel{MSAccess, SoilDataMart, NASIS, Staging};
+        public enum SDVDatabaseModel{MSAccess, SoilDataMart, NASIS, Staging, Access=MSAccess};
     }
 }
