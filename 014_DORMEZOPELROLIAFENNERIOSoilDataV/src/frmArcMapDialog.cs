@@ -64,6 +64,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer
             Process wp = new Process();
             wp.EnableRaisingEvents = false;
             wp.StartInfo.FileName = LnkInstallationPage.Text;
+            if (Environment.OSVersion.Platform == PlatformID.Unix) { wp.StartInfo.Arguments = "\"" + wp.StartInfo.FileName + "\""; wp.StartInfo.FileName = "xdg-open"; }
             wp.Start();
         }
     }

@@ -2501,6 +2501,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer
             Process wp = new Process();
             wp.EnableRaisingEvents = false;
             wp.StartInfo.FileName = SoilsPagesURL + XMLSettings.SelectSingleNode("xml/UserGuidePage").InnerText;
+            // Mono on Linux hands neither a web address nor a document to the desktop's opener itself.
+            if (Environment.OSVersion.Platform == PlatformID.Unix) { wp.StartInfo.Arguments = "\"" + wp.StartInfo.FileName + "\""; wp.StartInfo.FileName = "xdg-open"; }
             wp.Start();
         }
 
@@ -2509,6 +2511,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer
             Process wp = new Process();
             wp.EnableRaisingEvents = false;
             wp.StartInfo.FileName = SoilsPagesURL + XMLSettings.SelectSingleNode("xml/SDVHomePage").InnerText;
+            if (Environment.OSVersion.Platform == PlatformID.Unix) { wp.StartInfo.Arguments = "\"" + wp.StartInfo.FileName + "\""; wp.StartInfo.FileName = "xdg-open"; }
             wp.Start();
         }
 
@@ -3539,7 +3542,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer
                     }
                     else
                     {
-                        string OutputFile = GenUniqueFileName(AppDataPath + "\\Aggregation", ".pdf");
+                        string OutputFile = GenUniqueFileName(Path.Combine(AppDataPath, "Aggregation"), ".pdf");
                         // Reasons are shown only when the attribute offers them and the box is
                         // checked. The next flag is true when the attribute offers no reasons at
                         // all.
@@ -3560,6 +3563,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer
                         wp = new Process();
                         wp.EnableRaisingEvents = false;
                         wp.StartInfo.FileName = OutputFile;
+                        if (Environment.OSVersion.Platform == PlatformID.Unix) { wp.StartInfo.Arguments = "\"" + wp.StartInfo.FileName + "\""; wp.StartInfo.FileName = "xdg-open"; }
                         wp.Start();
                     }
                 }
@@ -3959,7 +3963,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer
                 try
                 {
                     Cursor = Cursors.WaitCursor;
-                    OutputFile = GenUniqueFileName(AppDataPath + "\\MapUnitDesc", ".pdf");
+                    OutputFile = GenUniqueFileName(Path.Combine(AppDataPath, "MapUnitDesc"), ".pdf");
                     rptMUD = new rptMapUnitDescription(DBConnectString, GetMapunitsSelected());
                     rptMUD.Run(false);
                     outMUD = new PdfExport();
@@ -3968,6 +3972,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer
                     wp = new Process();
                     wp.EnableRaisingEvents = false;
                     wp.StartInfo.FileName = OutputFile;
+                    if (Environment.OSVersion.Platform == PlatformID.Unix) { wp.StartInfo.Arguments = "\"" + wp.StartInfo.FileName + "\""; wp.StartInfo.FileName = "xdg-open"; }
                     wp.Start();
                 }
                 catch (Exception ex)

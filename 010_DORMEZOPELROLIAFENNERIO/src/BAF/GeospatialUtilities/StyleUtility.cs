@@ -30,7 +30,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 		/// </summary>
 		~StyleUtility()
 		{
-			if (styleGallery != null)
+			if (styleGallery != null && styleGallery.GetType().IsCOMObject)
 			{
 				// The finalizer releases the gallery passed in by the caller, so that caller's
 				// reference becomes unusable after this object is collected.
@@ -137,7 +137,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			finally
 			{
 				// Ensure release of COM object
-				if (styleGalleryItems != null)
+				if (styleGalleryItems != null && styleGalleryItems.GetType().IsCOMObject)
 				{
 					Marshal.ReleaseComObject(styleGalleryItems);
 				}//end if
@@ -176,7 +176,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 				{
 					// Release the wrapper that is bound to the unmanaged code to ensure that
 					// it is immediately purged from memory.
-					Marshal.ReleaseComObject(styleGalleryItem);
+					if (styleGalleryItem.GetType().IsCOMObject) Marshal.ReleaseComObject(styleGalleryItem);
 				}//end try
 				catch (COMException)
 				{
@@ -214,7 +214,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 				try
 				{
 					// Release the COM object
-					Marshal.ReleaseComObject(styleGalleryS);
+					if (styleGalleryS.GetType().IsCOMObject) Marshal.ReleaseComObject(styleGalleryS);
 				}//end try
 				catch(COMException e)
 				{

@@ -716,52 +716,6 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             }
             return true;
         }
-        /// <summary>
-        /// This method builds a shapefile in the specified directory. 
-        /// </summary>
-        /// <param name="fields">The IFields object containing the definition of the final output shapefile.</param>
-        /// <param name="shapefileDirectory">Directory path where the output shapefile is to stored.</param>
-        /// <param name="shapefileName">Name of the shapefile.</param>
-        /// 
-        #region "CreateShapefile"
-        public IFeatureClass CreateShapefile(IFields fields, string shapefileDirectory, string shapefileName)
-        {
-            if (fields == null || shapefileDirectory == null || shapefileName == null) throw new ArgumentNullException();
-
-            IFeatureClass featureClass = null;
-
-            string shapeFieldName = GEOM_COLUMNNAME;
-            System.IO.FileInfo file = new FileInfo(shapefileDirectory + @"\" + shapefileName + DATASET_EXTENSION);
-
-            try
-            {
-                // Creation happens only when no .shp of that name exists yet. The shapefile
-                // workspace is opened on the directory, and the feature class name becomes the
-                // file name.
-                if (fields != null && !file.Exists)
-                {
-                    // Create a shapefile workspace.
-                    IWorkspaceFactory wsFactory = new ShapefileWorkspaceFactoryClass();
-                    IFeatureWorkspace featureWorkspace = wsFactory.OpenFromFile(shapefileDirectory, 0) as IFeatureWorkspace;
-
-                    // Create the feature class using InFields as a template
-                    featureClass = featureWorkspace.CreateFeatureClass(
-                        shapefileName, fields, null, null,
-                        esriFeatureType.esriFTSimple, shapeFieldName, null);
-                }
-                else
-                {
-                    MessageOut("Shapefile already exists.", MessageBoxIcon.Hand);
-                    return null;
-                }
-            }
-            catch (System.Exception)
-            {
-                throw new System.Exception("An error occurred generating a new Shapefile.");
-            }
-            return featureClass;
-        }
-        #endregion
 
         /// <summary>
         /// This method allows exporting data from one layer on the Map Table of Contents (TOC) to a

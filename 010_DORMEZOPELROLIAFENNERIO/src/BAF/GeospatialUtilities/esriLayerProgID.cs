@@ -1,14 +1,13 @@
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geometry;
-using DORMEZO.PELROLIA.FENNERIO.FileManagement;
 using ESRI.ArcGIS.Display;
 
-namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
+namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 {
     /// <summary>
-    /// Layer kinds for classifying a map layer; UNKNOWN is the last member, after the seven named
-    /// kinds.
+    /// Layer kinds for classifying a map layer; UNKNOWN is the last member, after the named
+    /// kinds. fl and FeatureLayer have no UID of their own and find data layers.
     /// </summary>
     public enum esriLayerProgID
     {
@@ -19,6 +18,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
         IGroupLayer,
         IFDOGraphicsLayer,
         ICoverageAnnotationLayer,
+        fl,
+        FeatureLayer,
         UNKNOWN
     }
 }
