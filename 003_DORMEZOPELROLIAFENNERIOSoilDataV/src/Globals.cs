@@ -22,9 +22,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMapEngine
         public Globals()
         {
             assemblyLocation = Assembly.GetAssembly(this.GetType()).Location;
-            // Keeps only the folder part of the assembly path by cutting at the last backslash;
-            // with no backslash the index is -1 and Substring throws.
-            int index = assemblyLocation.LastIndexOf('\\');
+            // Keeps only the folder part of the assembly path by cutting at the last directory
+            // separator.
+            int index = assemblyLocation.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             assemblyLocation = assemblyLocation.Substring(0, index);
 
             GetGlobals();

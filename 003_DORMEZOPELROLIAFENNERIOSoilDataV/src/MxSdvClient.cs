@@ -195,7 +195,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMapEngine
         ~MxSdvClient() {
             // This destructor no longer needs removing event handlers from their respective event declaration members
             // event handlers are removed when notified of the Soil Data Viewer boolean command line property 'finished'
-            if (mxDocument != null) Marshal.ReleaseComObject(mxDocument);
+            if (mxDocument != null && mxDocument.GetType().IsCOMObject) Marshal.ReleaseComObject(mxDocument);
         }
 
         /// <summary>
@@ -383,7 +383,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMapEngine
                                                 newRenderer = genUtil.GetSimpleRenderer(legendProperties, sdvNotRatedPhrase1 + ' ' + sdvNotRatedPhrase2) as IFeatureRenderer;
                                             } else {
                                                 string unclassified = null;
-                                                newRenderer = genUtil.GetDefinedBreaksRenderer(testObject as ESRI.ArcGIS.Geodatabase.ITable, qualifiedFieldName, sdvResultColumnName, colorRampName, legendProperties, ref colorRamp, nonStandardRatingNulls, sdvDisplayValuesPrec, ref unclassified) as IFeatureRenderer;
+                                                newRenderer = genUtil.GetDefinedBreaksRenderer(testObject as ESRI.ArcGIS.Geodatabase.ITable, qualifiedFieldName, sdvResultColumnName, colorRampName, legendProperties, out colorRamp, nonStandardRatingNulls, sdvDisplayValuesPrec, ref unclassified) as IFeatureRenderer;
                                                 // When nulls were already replaced in the results,
                                                 // no extra unclassified class is added.
                                                 if (!sdvNullsReplaced) {
@@ -396,7 +396,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMapEngine
                                                 newRenderer = genUtil.GetSimpleRenderer(legendProperties, sdvNotRatedPhrase1 + ' ' + sdvNotRatedPhrase2) as IFeatureRenderer;
                                             } else {
                                                 // construct a Unique Value rendering theme;
-                                                newRenderer = genUtil.GetUniqueValueRenderer(table, null, qualifiedFieldName, sdvResultColumnName, colorRampName, legendProperties, ref colorRamp) as IFeatureRenderer;
+                                                newRenderer = genUtil.GetUniqueValueRenderer(table, null, qualifiedFieldName, sdvResultColumnName, colorRampName, legendProperties, out colorRamp) as IFeatureRenderer;
                                                 // For the unique value theme, the not-rated value,
                                                 // "<Null>" and a single space all count as unrated.
                                                 ArrayList nnList = new ArrayList();

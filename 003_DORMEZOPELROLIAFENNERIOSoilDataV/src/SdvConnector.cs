@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.IO;
+using System.Reflection;
 using System.Diagnostics;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -7,10 +9,8 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS;
-using ESRI.ArcGIS.CATIDs;
 using ESRI.ArcGIS.ADF.BaseClasses;
 using ESRI.ArcGIS.ADF.CATIDs;
-using ESRI.ArcGIS.Controls;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Geodatabase;
@@ -21,7 +21,7 @@ using ESRI.ArcGIS.CartoUI;
 
 using DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVGISInterface;
 using DORMEZO.PELROLIA.FENNERIO.BAF.FileManagement.FileIO;
-using DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.GeospatialUtilities; 
+using DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities;
 using DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.MapEngineUtilities;
 using DORMEZO.PELROLIA.FENNERIO.BAF.ExceptionManagement;
 
@@ -60,10 +60,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMapEngine
         /// </summary>
         public SdvConnector()
         {
-            // Obtains the running-object table of ArcGIS applications through COM by ProgID; this
-            // needs the ArcGIS framework registered on the machine.
-            Type type = Type.GetTypeFromProgID("esriFramework.esriAppROT");
-            Object obj = Activator.CreateInstance(type);
+            // Obtains the running-object table of ArcGIS applications.
+            Object obj = new AppROTClass();
             this.appROT = obj as IAppROT;
 
             // Settings are loaded at construction, so every field below is filled before any event
@@ -165,11 +163,37 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMapEngine
             {
                 // The COM table is released only for this instance's own shutdown, since other
                 // applications closing must not tear it down.
-                if ((appHWnd == thisAppHWnd) & (appROT != null))
+                if ((appHWnd == thisAppHWnd) & (appROT != null) && appROT.GetType().IsCOMObject)
                     Marshal.ReleaseComObject(appROT);
             }
         }
         public event IAppROTEvents_AppRemovedEventHandler mxAppStatusEH;
+
+        /// <summary>
+        /// Starts the Soil Data Viewer beside ArcMap. The application comes as the first argument;
+        /// its shutdown is watched through the running-object table, the working storage and the
+        /// map client are made ready, then the viewer class named by SDV_CLASS_NAME is created from
+        /// SDV_EXECUTABLE (beside this assembly) and opened with this assembly's MAP_CLASS_NAME as
+        /// its GIS. GISPath and GISClass are not used here.
+        /// </summary>
+        public void SDVStart(string GISPath, string GISClass, object[] GISClassArguments)
+        {
+            mxApplicationRef = (IApplication)GISClassArguments[0];
+            thisAppHWnd = mxApplicationRef.hWnd;
+            if (mxAppStatusEH == null)
+            {
+                mxAppStatusEH = new IAppROTEvents_AppRemovedEventHandler(AppShuttingDown);
+                ((IAppROTEvents_Event)appROT).AppRemoved += mxAppStatusEH;
+            }
+            Directory.CreateDirectory(dSetStorage);
+            activeSDVGISLayer.Index = -1;
+            new MxSdvClient(this);
+
+            string mapEngine = Assembly.GetExecutingAssembly().Location;
+            Assembly sdvAssembly = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(mapEngine), sdvExe));
+            IGISSDV sdv = (IGISSDV)sdvAssembly.CreateInstance(sdvClass);
+            sdv.SDVStart(mapEngine, mapClass, null);
+        }
 
         internal void RemoveAppROTEventListeners()
         {

@@ -26,9 +26,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMxTools
 		public Globals()
 		{			
 			assemblyLocation = System.Reflection.Assembly.GetAssembly(this.GetType()).Location;
-			// Cuts the file name off the assembly path at the last backslash, so a path such as
-			// X:\Tools\Lib.dll becomes X:\Tools.
-			int last = assemblyLocation.LastIndexOf('\\');
+			// Cuts the file name off the assembly path at the last directory separator, so a path
+			// such as X:\Tools\Lib.dll becomes X:\Tools.
+			int last = assemblyLocation.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 			assemblyLocation = assemblyLocation.Substring(0,last);
 			this.GetGlobals();
 		}

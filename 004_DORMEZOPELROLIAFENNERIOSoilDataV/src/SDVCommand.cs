@@ -26,7 +26,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMxTools
 	ClassInterface(ClassInterfaceType.None),
 	ProgId("SDV_button")]
 	   
-	public sealed class SDVCommand : ESRI.ArcGIS.ADF.BaseClasses.BaseCommand
+	public sealed class SDVCommand : ESRI.ArcGIS.ADF.BaseClasses.BaseCommand, ISDVTools_BaseCommand
 	{
         /// <summary>
         /// Passed to OnCreate on every click; if it is null or not an IMxApplication, the hook kept
@@ -93,7 +93,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMxTools
 				{
 					this.sdvConnection.Dispose();
 				}
-				if(null != mxApplicationRef)
+				if(null != mxApplicationRef && mxApplicationRef.GetType().IsCOMObject)
 				{
 					Marshal.ReleaseComObject(mxApplicationRef);
 				}

@@ -1,10 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
 
-using ESRI.ArcObjects.Core;
-using ArcObjects = ESRI.ArcObjects.Core;
+using ESRI.ArcGIS.SystemUI;
+using ArcObjects = ESRI.ArcGIS.SystemUI;
 
-namespace ESRI.ArcObjects.Samples.BaseClasses
+namespace ESRI.ArcGIS.ADF.BaseClasses
 {
 	public abstract class BaseCommand : ICommand
 	{

@@ -1,10 +1,10 @@
-using ArcObjects = ESRI.ArcObjects.Core;
+using ArcObjects = ESRI.ArcGIS.SystemUI;
 
 using System.Windows.Forms;
 
-using ESRI.ArcObjects.Core;
+using ESRI.ArcGIS.SystemUI;
 
-namespace ESRI.ArcObjects.Samples.BaseClasses
+namespace ESRI.ArcGIS.ADF.BaseClasses
 {
 	/// <summary>
 	/// Base class for tools

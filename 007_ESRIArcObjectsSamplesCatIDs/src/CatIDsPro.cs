@@ -1,6 +1,6 @@
 using __esriCATIDs;
 
-namespace ESRI.ArcObjects.Samples.CatIDs
+namespace ESRI.ArcGIS.ADF.CATIDs
 {  
 	public class MBDerivedGeoDatasetPro : CatReg
 	{
@@ -142,7 +142,7 @@ namespace ESRI.ArcObjects.Samples.CatIDs
 
 	}
   
-	public class MxCommandBar : CatReg
+	public class MxCommandBars : CatReg
 	{
 		public static new void Register(string regKey)
 		{
@@ -156,7 +156,7 @@ namespace ESRI.ArcObjects.Samples.CatIDs
 
 	}
   
-	public class MxCommand : CatReg
+	public class MxCommands : CatReg
 	{
 		public static new void Register(string regKey)
 		{

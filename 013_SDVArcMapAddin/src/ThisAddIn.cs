@@ -4,10 +4,8 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.Display;
-using ESRI.ArcGIS.Controls;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.esriSystem;
-using ESRI.ArcGIS.Editor;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Desktop.AddIns;
 
