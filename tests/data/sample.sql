@@ -232,10 +232,10 @@ insert into sdvattribute (attributekey, attributename, attributetablename, attri
   attributeprecision, attributedescription, attributeuom, attributeuomabbrev, attributetype, notratedphrase, mapunitlevelattribflag,
   complevelattribflag, cmonthlevelattribflag, horzlevelattribflag, dqmodeoptionflag, depthqualifiermode, layerdepthtotop,
   layerdepthtobottom, layerdepthuom, monthrangeoptionflag, horzaggmeth, interpnullsaszerooptionflag, interpnullsaszeroflag, basicmodeflag,
-  algorithmname, readytodistribute, effectivelogicaldatatype, resultcolumnname, tiebreakruleoptionflag, tiebreakrule)
+  algorithmname, readytodistribute, effectivelogicaldatatype, resultcolumnname, tiebreakruleoptionflag, tiebreakrule, componentpercentcutoff)
   values (5, 'Percent Clay', 'chorizon', 'claytotal_r', 'Float', 5, 1, 'Clay content of the layers.', 'percent', '%', 'Property',
   'Not rated', 0, 1, 0, 1, 1, 'Depth Range', 0, 30, 'Centimeters', 0, 'Weighted Average', 1, 0, 1, 'Dominant Component', 1, 'Float',
-  'claytotal', 1, 1);
+  'claytotal', 1, 1, 15);
 insert into sdvattribute (attributekey, attributename, attributetablename, attributecolumnname, attributelogicaldatatype, attributefieldsize,
   attributedescription, attributetype, notratedphrase, mapunitlevelattribflag, complevelattribflag, cmonthlevelattribflag, horzlevelattribflag,
   tiebreakdomainname, dqmodeoptionflag, monthrangeoptionflag, beginningmonth, endingmonth, interpnullsaszerooptionflag,
@@ -261,6 +261,13 @@ insert into sdvattribute (attributekey, attributename, attributetablename, attri
   values (8, 'Nonirrigated Yields by Map Unit', 'cocropyld', 'nonirryield_r', 'Float', 6, 0, 'Yield of a crop without irrigation.',
   'units per acre', null, 'Property', 'Not rated', 0, 1, 0, 0, 'cropname', 'Choice', 'Crop', 'yldunits', 'Choice', 'Yield Units', 0, 0,
   0, 0, 0, 'Weighted Average', 1, 'Float', 'nirryield', 0, 1);
+
+-- Map legends for the thematic maps: numbers get three classes on a red to blue ramp, the other
+-- ratings one colour each from a ramp.
+update sdvattribute set maplegendxml = '<Map_Legend><Legend_Symbols shapeType="polygon"/><Line width="0.4" red="0" green="0" blue="0"/><ColorRampType type="1" count="1"/><Legend_Elements classes="3"/><LowerColor red="255" green="0" blue="0" algorithm="1"/><UpperColor red="0" green="0" blue="255"/></Map_Legend>'
+  where effectivelogicaldatatype in ('Float', 'Integer');
+update sdvattribute set maplegendxml = '<Map_Legend><Legend_Symbols shapeType="polygon"/><Line width="0.4" red="0" green="0" blue="0"/><ColorRampType type="1" count="1"/><LowerColor red="0" green="128" blue="0" algorithm="1"/><UpperColor red="255" green="255" blue="0"/></Map_Legend>'
+  where maplegendxml is null;
 
 create table sdvfolderattribute (folderkey integer, attributekey integer);
 insert into sdvfolderattribute values (1, 1);
