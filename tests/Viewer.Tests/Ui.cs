@@ -18,36 +18,57 @@ using UglyToad.PdfPig.DocumentLayoutAnalysis.TextExtractor;
 static class Ui
 {
 	public static readonly string Sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "sample.mdb");
-	public static readonly List<string> Messages = new List<string>();
-	public static readonly Queue<string> Files = new Queue<string>();
+	public static readonly List<string> Messages = new List<string>(); // the message boxes' texts
+	public static readonly Queue<string> Files = new Queue<string>(); // typed into the file dialogs; none left: Cancel
 	public static int StartupDialogs;
 	public static bool DoNotShowAgain;
+	// The soil map layer dialog of the hosted viewer is answered with its preselected layer, and its list kept.
+	public static bool ChooseLayer = true;
+	public static string[] Layers;
 	public static string UserDir;
 	private static readonly string Opened;
 	private static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
+	private static readonly Thread UiThread;
+	private static readonly Dictionary<Form, int> Ticks = new Dictionary<Form, int>();
+	private static readonly HashSet<Form> Moved = new HashSet<Form>();
+
+	private static readonly string Root = Path.Combine(Path.GetTempPath(), "viewer-tests-" + Process.GetCurrentProcess().Id);
 
 	static Ui()
 	{
+		// At the end the UI thread stops (a message loop left running in an unloaded test domain makes Mono
+		// fail in the next one) and the temporary folders go.
+		EventHandler clean = (s, e) =>
+		{
+			Work.CompleteAdding();
+			UiThread.Join(10000);
+			if (Directory.Exists(Root)) Directory.Delete(Root, true);
+		};
+		AppDomain.CurrentDomain.DomainUnload += clean;
+		AppDomain.CurrentDomain.ProcessExit += clean;
 		string bin = Temp();
 		Opened = Path.Combine(bin, "opened");
 		File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$@\" >> '" + Opened + "'\n");
 		Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
 		Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
-		Thread ui = new Thread(() =>
+		UiThread = new Thread(() =>
 		{
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
 			timer.Tick += Answer;
 			timer.Start();
 			foreach (Action a in Work.GetConsumingEnumerable()) a();
+			timer.Dispose();
+			Application.ExitThread();
 		});
-		ui.IsBackground = true;
-		ui.SetApartmentState(ApartmentState.STA);
-		ui.Start();
+		UiThread.IsBackground = true;
+		UiThread.SetApartmentState(ApartmentState.STA);
+		UiThread.Start();
 	}
 
+	// A new folder under this run's temporary folder, which goes when the run ends.
 	public static string Temp()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "viewer-tests-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Root, Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		return dir;
 	}
@@ -71,7 +92,7 @@ static class Ui
 		Exception error = null;
 		ManualResetEventSlim done = new ManualResetEventSlim();
 		Work.Add(() => { try { action(); } catch (Exception e) { error = e; } finally { done.Set(); } });
-		if (!done.Wait(120000)) throw new TimeoutException("The viewer did not answer.");
+		if (!done.Wait(120000)) throw new TimeoutException("The viewer did not answer; its messages: " + string.Join(" | ", Messages));
 		if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
 	}
 
@@ -80,43 +101,74 @@ static class Ui
 	public static void Viewer(Action<frmSDVMain> work, params string[] files)
 	{
 		NewUser();
+		Again(work, files);
+	}
+
+	// The same user starts the viewer again.
+	public static void Again(Action<frmSDVMain> work, params string[] files)
+	{
 		foreach (string f in files) Files.Enqueue(f);
 		Run(() =>
 		{
 			frmSDVMain form = new frmSDVMain();
 			try { form.Show(); work(form); }
-			finally { form.Close(); form.Dispose(); }
+			finally { if (!form.IsDisposed) form.Close(); form.Dispose(); }
 		});
 	}
 
+	// The newest dialog is answered a tick after it is seen shown, from the message loop rather than from
+	// the tick itself, so that a dialog it opens in turn is answered too.
 	private static void Answer(object sender, EventArgs e)
 	{
-		foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+		Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Modal && o.Visible && o.IsHandleCreated);
+		// The file dialog is answered once it has read its folder: its reader must not outlive it.
+		if (f == null || f.GetType().Name == "DialogForm" && Reading(f)) return;
+		int ticks;
+		// A dialog shown again (the file dialog of a window is) is counted anew.
+		if (!Ticks.TryGetValue(f, out ticks)) f.VisibleChanged += (o, a) => { Ticks[(Form)o] = 0; Moved.Remove((Form)o); };
+		Ticks[f] = ++ticks;
+		if (ticks == 2) f.BeginInvoke((Action)(() => Answer(f)));
+	}
+
+	private static void Answer(Form f)
+	{
+		if (f is frmArcMapDialog)
 		{
-			if (f is frmArcMapDialog)
-			{
-				StartupDialogs++;
-				((frmArcMapDialog)f).cb_DoNotShowDialogAgain.Checked = DoNotShowAgain;
-				f.DialogResult = DialogResult.OK;
-			}
-			else if (f.GetType().Name == "MessageBoxForm")
-			{
-				Messages.Add((string)Get(f, "msgbox_text"));
-				f.DialogResult = DialogResult.OK;
-			}
-			else if (f.GetType().Name == "DialogForm")
-			{
-				object dialog = Get(f, "owner");
-				if (Files.Count == 0)
-				{
-					((Button)Get(dialog, "cancelButton")).PerformClick();
-					continue;
-				}
-				((ComboBox)Get(dialog, "fileNameComboBox")).Text = Files.Dequeue();
-				((Button)Get(dialog, "openSaveButton")).PerformClick();
-			}
-			else f.Close();
+			StartupDialogs++;
+			((frmArcMapDialog)f).cb_DoNotShowDialogAgain.Checked = DoNotShowAgain;
+			f.DialogResult = DialogResult.OK;
 		}
+		else if (f.GetType().Name == "MessageBoxForm")
+		{
+			Messages.Add((string)Get(f, "msgbox_text"));
+			f.DialogResult = DialogResult.OK;
+		}
+		else if (f.GetType().Name == "DialogForm" && Files.Count > 0)
+		{
+			// As a user: first to the file's folder (the dialog may be in one that is gone), then type its name, Open.
+			object view = Get(Get(f, "owner"), "mwfFileView");
+			string folder = Path.GetDirectoryName(Files.Peek());
+			if ((string)Get(view, "currentFolder") != folder && Moved.Add(f))
+			{
+				view.GetType().GetMethod("ChangeDirectory", new[] { typeof(object), typeof(string) }).Invoke(view, new object[] { null, folder });
+				Ticks[f] = 0;
+				return;
+			}
+			((ComboBox)Get(Get(f, "owner"), "fileNameComboBox")).Text = Files.Dequeue();
+			((Button)Get(Get(f, "owner"), "openSaveButton")).PerformClick();
+		}
+		else if (f is frmGISMapLayer)
+		{
+			Layers = ((frmGISMapLayer)f).LvwML.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(t => t.Text))).ToArray();
+			f.DialogResult = ChooseLayer ? DialogResult.OK : DialogResult.Cancel;
+		}
+		else f.Close();
+	}
+
+	private static bool Reading(Form fileDialog)
+	{
+		Thread reader = (Thread)Get(Get(Get(Get(fileDialog, "owner"), "mwfFileView"), "vfs"), "worker");
+		return reader != null && reader.IsAlive;
 	}
 
 	public static object Get(object o, string field)
