@@ -186,6 +186,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMapEngine
                 ((IAppROTEvents_Event)appROT).AppRemoved += mxAppStatusEH;
             }
             Directory.CreateDirectory(dSetStorage);
+            // Map files are named with this code, so each start gets its own, apart from the files
+            // that earlier starts left in the storage.
+            uniqueFileCode = Environment.TickCount & int.MaxValue;
             activeSDVGISLayer.Index = -1;
             new MxSdvClient(this);
 
