@@ -5,8 +5,7 @@
 // (a comma-separated MUKEY list, optional), loads the add-in as ArcMap does (its startup object
 // gets the application as hook), clicks the add-in's button and runs until the viewer closes.
 // It then prints the map's layers with their renderer classes and shuts the application down.
-// With /register, /unregister or /toolbar and an assembly it does the host's installation steps
-// instead (Registration.cs).
+// With /toolbar or /unregister and an assembly it does the host's installation steps instead (Registration.cs).
 using System;
 using System.IO;
 using System.Linq;
@@ -27,7 +26,7 @@ public static class ArcMapHost
 		if (args.Length < 1)
 		{
 			Console.Error.WriteLine("usage: ArcMap.exe <soil layer file> [selected MUKEYs, comma separated]");
-			Console.Error.WriteLine("       ArcMap.exe /register | /unregister | /toolbar <assembly>");
+			Console.Error.WriteLine("       ArcMap.exe /toolbar | /unregister <assembly>");
 			return 2;
 		}
 		if (args[0].StartsWith("/"))

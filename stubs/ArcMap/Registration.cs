@@ -1,34 +1,28 @@
-// Stand-in for the host's side of add-in installation (regasm and ArcMap's customize dialog):
-// registers or unregisters the COM classes of an assembly by calling their [ComRegisterFunction] /
-// [ComUnregisterFunction] methods with the class's registry key, as regasm does, and builds the
-// toolbars the assembly defines (IToolBarDef), looking up each item's command by its ProgId.
+// Stand-in for the host's side of add-in installation (ArcMap's customize dialog): builds the toolbars
+// the assembly defines (IToolBarDef), looking up each item's command by its ProgId. The COM registration
+// is the installer action's, run by installutil; /unregister removes it as regasm /u does, through the
+// same RegistrationServices stand-in, since Mono's installutil /u runs the installers' Install again.
 using System;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.SystemUI;
-using Microsoft.Win32;
 
 public static class Registration
 {
-	/// <summary>/register, /unregister or /toolbar on the assembly at the given path; prints what it did.</summary>
+	/// <summary>/toolbar or /unregister on the assembly at the given path; prints what it did.</summary>
 	public static int Run(string action, string assemblyPath)
 	{
 		Assembly assembly = Assembly.LoadFrom(assemblyPath);
+		if (action == "/unregister")
+		{
+			bool unregistered = new RegistrationServices().UnregisterAssembly(assembly);
+			Console.WriteLine((unregistered ? "Unregistered " : "No COM classes in ") + assembly.GetName().Name);
+			return unregistered ? 0 : 1;
+		}
 		foreach (Type type in assembly.GetTypes().Where(t => t.IsClass && t.GetCustomAttribute<GuidAttribute>() != null))
 		{
-			if (action == "/register" || action == "/unregister")
-			{
-				string regKey = ClassKey(type);
-				Type attribute = action == "/register" ? typeof(ComRegisterFunctionAttribute) : typeof(ComUnregisterFunctionAttribute);
-				foreach (MethodInfo method in type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-					.Where(m => m.IsDefined(attribute, false)))
-				{
-					method.Invoke(null, new object[] { regKey });
-				}
-				Console.WriteLine(type.FullName + " " + regKey + " categories: " + string.Join(", ", Categories(type)));
-			}
-			else if (action == "/toolbar" && typeof(IToolBarDef).IsAssignableFrom(type))
+			if (action == "/toolbar" && typeof(IToolBarDef).IsAssignableFrom(type))
 			{
 				IToolBarDef toolbar = (IToolBarDef)Activator.CreateInstance(type);
 				Console.WriteLine("Toolbar " + toolbar.Name + ": " + toolbar.Caption + ", " + toolbar.ItemCount + " item(s)");
@@ -45,20 +39,6 @@ public static class Registration
 			}
 		}
 		return 0;
-	}
-
-	public static string ClassKey(Type type)
-	{
-		return "HKEY_CLASSES_ROOT\\CLSID\\{" + type.GUID.ToString().ToUpper() + "}";
-	}
-
-	/// <summary>The component categories the class is registered as implementing.</summary>
-	public static string[] Categories(Type type)
-	{
-		using (RegistryKey key = Registry.ClassesRoot.OpenSubKey("CLSID\\{" + type.GUID.ToString().ToUpper() + "}\\Implemented Categories"))
-		{
-			return key == null ? new string[0] : key.GetSubKeyNames();
-		}
 	}
 
 	private class ItemDef : IItemDef

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -9,26 +10,25 @@ using Xunit;
 
 public class ToolbarTests
 {
-	[Theory]
-	[InlineData(typeof(SDVCommand), "{B56A7C42-83D4-11D2-A2E9-080009B6F22B}")]
-	[InlineData(typeof(SDVToolBar), "{B56A7C4A-83D4-11D2-A2E9-080009B6F22B}")]
-	public void RegisteringWritesTheCategoryUnderTheClassAndUnregisteringRemovesIt(Type type, string category)
+	[Fact]
+	public void TheInstallerRegistersBothClassesInTheirCategoriesAndUninstallingRemovesThem()
 	{
-		string regKey = "HKEY_CLASSES_ROOT\\CLSID\\{" + type.GUID.ToString().ToUpper() + "}";
-		string categoryKey = "CLSID\\{" + type.GUID.ToString().ToUpper() + "}\\Implemented Categories\\" + category;
+		Type[] types = { typeof(SDVCommand), typeof(SDVToolBar) };
+		string[] categories = { "{B56A7C42-83D4-11D2-A2E9-080009B6F22B}", "{B56A7C4A-83D4-11D2-A2E9-080009B6F22B}" };
+		InstallationConfig installer = new InstallationConfig();
 
-		Invoke(type, typeof(ComRegisterFunctionAttribute), regKey);
-		Assert.NotNull(Registry.ClassesRoot.OpenSubKey(categoryKey));
+		// On the UI thread that answers message boxes: the installer shows its errors in one.
+		Ui.Run(() => installer.Install(new Hashtable()));
+		for (int i = 0; i < types.Length; i++)
+		{
+			string classKey = "CLSID\\{" + types[i].GUID.ToString().ToUpper() + "}";
+			Assert.Equal(types[i].Assembly.CodeBase, Registry.ClassesRoot.OpenSubKey(classKey + "\\InprocServer32").GetValue("CodeBase"));
+			Assert.NotNull(Registry.ClassesRoot.OpenSubKey(classKey + "\\Implemented Categories\\" + categories[i]));
+		}
 
-		Invoke(type, typeof(ComUnregisterFunctionAttribute), regKey);
-		Assert.Null(Registry.ClassesRoot.OpenSubKey(categoryKey));
-		Invoke(type, typeof(ComUnregisterFunctionAttribute), null);
-	}
-
-	private static void Invoke(Type type, Type attribute, string regKey)
-	{
-		type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-			.Single(m => m.IsDefined(attribute, false)).Invoke(null, new object[] { regKey });
+		Ui.Run(() => installer.Uninstall(new Hashtable()));
+		foreach (Type type in types)
+			Assert.Null(Registry.ClassesRoot.OpenSubKey("CLSID\\{" + type.GUID.ToString().ToUpper() + "}"));
 	}
 
 	[Fact]
