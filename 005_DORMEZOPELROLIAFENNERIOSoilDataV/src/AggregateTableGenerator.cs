@@ -20,6 +20,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine
             {
                 using (SqlConnection conn = new SqlConnection("context connection=true"))
                 {
+                    conn.Open();
                     // Map units come back in sequence order, and the rows of the aggregate table
                     // are added in that same order.
                     SqlCommand cmd = new SqlCommand("select mukey from legend join mapunit on legend.lkey = mapunit.lkey where areasymbol = @areasym order by museq", conn);

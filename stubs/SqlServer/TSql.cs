@@ -1,0 +1,54 @@
+// Part of the stand-in for SQL Server as the host of the project's CLR procedure: turns the T-SQL the
+// engine sends into SQLite SQL by general rules. String literals stay as they are. "SELECT list INTO t
+// FROM ..." becomes "CREATE TABLE t AS SELECT list FROM ..." (a TEMP table when t is a #name); #names are
+// bracketed, since SQLite reads no '#' in a bare name; a three-part name db.schema.t becomes db.t, the
+// database db attached to the connection. What T-SQL shares with Jet SQL ('+' joining strings, left(),
+// an ORDER BY after a UNION naming output columns) goes on to the Jet stand-in's translator (JetSql).
+using System.Data.OleDb;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace System.Data.SqlClient
+{
+	internal static class TSql
+	{
+		private static readonly Regex Token = new Regex(@"'(?:[^']|'')*'|\[[^\]]*\]|#\w+|([A-Za-z_]\w*)\.[A-Za-z_]\w*\.([A-Za-z_]\w*)\b|\binto\s+(#?\w+)\s*|;|[^'\[#;A-Za-z_]+|[A-Za-z_]\w*", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+		internal static string Translate(string sql, SqlConnection connection)
+		{
+			StringBuilder all = new StringBuilder(), statement = new StringBuilder();
+			string into = null;
+			foreach (Match m in Token.Matches(sql ?? ""))
+			{
+				string token = m.Value;
+				if (token == ";")
+				{
+					all.Append(Statement(statement.ToString(), into)).Append("; ");
+					statement.Clear();
+					into = null;
+				}
+				else if (m.Groups[3].Success && statement.ToString().TrimStart().StartsWith("select", StringComparison.OrdinalIgnoreCase))
+				{
+					into = Name(m.Groups[3].Value);
+					statement.Append(' ');
+				}
+				else if (m.Groups[3].Success) statement.Append("into " + Name(m.Groups[3].Value) + " ");
+				else if (m.Groups[1].Success)
+				{
+					connection.Attach(m.Groups[1].Value);
+					statement.Append(m.Groups[1].Value + "." + m.Groups[2].Value);
+				}
+				else statement.Append(Name(token));
+			}
+			return all.Append(Statement(statement.ToString(), into)).ToString();
+		}
+
+		private static string Name(string token) { return token.StartsWith("#") ? "[" + token + "]" : token; }
+
+		private static string Statement(string statement, string into)
+		{
+			if (into != null) statement = "create " + (into.StartsWith("[#") ? "temp " : "") + "table " + into + " as " + statement;
+			return JetSql.Translate(statement);
+		}
+	}
+}
