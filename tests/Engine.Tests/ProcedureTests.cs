@@ -5,12 +5,12 @@ using Mono.Data.Sqlite;
 using Xunit;
 
 // The SQL Server procedure AggregateTableGenerator.GenerateTable, run by the SQL Server stand-in's host on
-// copies of bin/data/sdm.mdf and SDMMGT.mdf beside it (tests/data/sdm.sql, sdmmgt.sql).
+// copies (in bin/data/procedure-tests) of bin/data/sdm.mdf and SDMMGT.mdf beside it (tests/data/sdm.sql, sdmmgt.sql).
 public class ProcedureTests
 {
 	private static string CopyOfSample()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "procedure-tests-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "procedure-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		foreach (string file in new[] { "sdm.mdf", "SDMMGT.mdf" })
 			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", file), Path.Combine(dir, file));
