@@ -84,7 +84,7 @@ namespace System.Data.SqlClient
 
 		public new SqlCommand SelectCommand { get { return (SqlCommand)base.SelectCommand; } set { base.SelectCommand = value; } }
 
-		protected override int Update(DataRow[] dataRows, System.Data.Common.DataTableMapping tableMapping)
+		protected override int Update(DataRow[] dataRows, DataTableMapping tableMapping)
 		{
 			Inner.SelectCommand = SelectCommand.Prepared();
 			return Inner.Update(dataRows);
