@@ -22,10 +22,8 @@ namespace System.Runtime.InteropServices
 					using (RegistryKey server = key.CreateSubKey("InprocServer32"))
 					{
 						server.SetValue("", "mscoree.dll");
-						server.SetValue("ThreadingModel", "Both");
 						server.SetValue("Class", type.FullName);
 						server.SetValue("Assembly", assembly.FullName);
-						server.SetValue("RuntimeVersion", assembly.ImageRuntimeVersion);
 						if ((flags & AssemblyRegistrationFlags.SetCodeBase) != 0) server.SetValue("CodeBase", assembly.CodeBase);
 					}
 					ProgIdAttribute progId = type.GetCustomAttribute<ProgIdAttribute>();

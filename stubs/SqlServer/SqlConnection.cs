@@ -1,9 +1,9 @@
 // Stand-in for SQL Server as the host of the project's CLR procedure: System.Data.SqlClient.SqlConnection
 // on SQLite through Mono.Data.Sqlite. Kept as source and compiled into the engine, so it wins over the
 // framework's type (CS0436). "context connection=true" opens the database of the procedure's caller, whose
-// file the host names in the application domain's data "SqlServer.ContextDatabase"; "Data Source=X" opens
-// the file X. Another database named in a three-part name (SDMMGT.dbo.x) is the file beside it with the
-// same extension (SDMMGT.mdf), attached when a command first names it.
+// file the host names in the application domain's data "SqlServer.ContextDatabase". Another database
+// named in a three-part name (SDMMGT.dbo.x) is the file beside it with the same extension (SDMMGT.mdf),
+// attached when a command first names it.
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.OleDb;
@@ -30,10 +30,9 @@ namespace System.Data.SqlClient
 		{
 			get
 			{
-				if (Regex.IsMatch(connectionString ?? "", @"(?:^|;)\s*context connection\s*=\s*true", RegexOptions.IgnoreCase))
-					return (string)AppDomain.CurrentDomain.GetData("SqlServer.ContextDatabase") ?? "";
-				Match m = Regex.Match(connectionString ?? "", @"(?:^|;)\s*Data Source\s*=\s*([^;]*)", RegexOptions.IgnoreCase);
-				return m.Success ? m.Groups[1].Value.Trim() : "";
+				if (!Regex.IsMatch(connectionString ?? "", @"(?:^|;)\s*context connection\s*=\s*true", RegexOptions.IgnoreCase))
+					throw new NotSupportedException("Only the context connection is served here.");
+				return (string)AppDomain.CurrentDomain.GetData("SqlServer.ContextDatabase") ?? "";
 			}
 		}
 		public override string ServerVersion { get { return Inner == null ? "" : Inner.ServerVersion; } }

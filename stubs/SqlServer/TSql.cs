@@ -32,7 +32,6 @@ namespace System.Data.SqlClient
 					into = Name(m.Groups[3].Value);
 					statement.Append(' ');
 				}
-				else if (m.Groups[3].Success) statement.Append("into " + Name(m.Groups[3].Value) + " ");
 				else if (m.Groups[1].Success)
 				{
 					connection.Attach(m.Groups[1].Value);
