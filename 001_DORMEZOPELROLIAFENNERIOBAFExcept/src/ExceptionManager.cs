@@ -68,18 +68,19 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.ExceptionManagement
 
             if (messageBox)
             {
-                // A non-Exception argument makes this cast null, so reading Message throws here.
-                MessageBoxOut((ex as Exception).Message, MessageBoxIcon.Error);
+                // A non-Exception argument is shown through its string form.
+                MessageBoxOut(ex is Exception ? ((Exception)ex).Message : Convert.ToString(ex), MessageBoxIcon.Error);
             }
         }
 
         private static void LogToFile(Exception ex)
         {
             XmlTextWriter xmlText = null;
+            StreamWriter writeLog = null;
 
             try
             {
-                StreamWriter writeLog = new StreamWriter(logFile, true);
+                writeLog = new StreamWriter(logFile, true);
 
                 if(writeLog != null)
                 {
@@ -120,6 +121,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.ExceptionManagement
                     // Closing the XmlTextWriter also closes the underlying StreamWriter, releasing
                     // the file for the next append.
                     xmlText.Close();
+                }
+                else if(writeLog != null)
+                {
+                    writeLog.Close();
                 }
             }
         }
