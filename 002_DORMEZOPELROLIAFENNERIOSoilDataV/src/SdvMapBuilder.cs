@@ -90,7 +90,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.MapEngineUtilities
 				
 			// One extra slot holds the header row at index 0. The data rows are shifted by one.
 			string [] lineValues = new string [idCollection.Count + 1];
-			lineValues[0] = sdvColumnNameKey + (" ") + sdvResultColumnName;
+			lineValues[0] = sdvColumnNameKey + ("\t") + sdvResultColumnName;
 			try
 			{		
 				int count = 0;
