@@ -89,12 +89,14 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.MapEngineUtilities
 						{
 							// delete shape file, there was a problem.
 							DeleteShapefile(path, shapeFileNam);
+							return false;
 						}
 					}
 					else
 					{
 						// Delete shape files from the temp location, there was a problem.
 						DeleteShapefile(path, shapeFileNam);
+						return false;
 					}
 				}
 				else
@@ -172,12 +174,14 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.MapEngineUtilities
 						{
 							// delete shape file, there was a problem.
 							DeleteShapefile(path, shapeFileNam);
+							return false;
 						}
 					}
 					else
 					{
 						// Delete shape files from the temp location, there was a problem.
 						DeleteShapefile(path, shapeFileNam);
+						return false;
 					}
 				}
 				else
@@ -443,7 +447,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.MapEngineUtilities
 							// Add the Process Module layer to the actual xml file
 							foreach (MapApplicationStatus.LAYERRow layerRow in inAppStatus.LAYER)
 							{
-								layerRow.SetParentRow(processRow);
+								layerRow.SetParentRow(inAppStatus.PROCESS[0]);
 
 								// Now set the row from the input appStatus to the appStatus
 								// created after reading the MAS file from disk.
@@ -622,6 +626,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.MapEngineUtilities
 							}
 						}
 					}
+
+					fileReader.WriteFile(mapAppStatus.GetXml(), false);
 				}
 			}
 			finally
@@ -770,7 +776,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.MapEngineUtilities
 						foreach (MapApplicationStatus.LAYERRow layerRow in mapAppStatus.LAYER)
 						{
 							FileIOManager fileObject = new FileIOManager(layerRow.WorkspacePath + @"\" + layerRow.SourceName);
-							if (fileObject.Exists)
+							if (fileObject.Exists && layerRow.IsProcessGenerated && (layerRow.PROCESSRow.ProcessId == myCode))
 							{
 								// If a folder the folder has to contain the .shp extension as well so take it
 								// of anyway, therefore don't do it below
@@ -870,6 +876,12 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.MapEngineUtilities
 					}
 
 				} // end of foreach LAYERRow
+
+				// Drop the collected rows from the status before it is written.
+				for (int i = 0; i < index; i++)
+				{
+					mapAppStatus.LAYER.RemoveLAYERRow(layerRows[i]);
+				}
 
 				// Remove the found layers from ArcMap
 				if (map != null)

@@ -101,6 +101,10 @@ public class StatusFileTests : IDisposable
 		support.WorkspacePath = dir;
 		support.SetParentRow(status.LAYER[0]);
 		status.SUPPORTFILE.AddSUPPORTFILERow(support);
+		// A layer of the user's own data, listed but not generated: its files stay.
+		Directory.CreateDirectory(Path.Combine(dir, "data"));
+		File.WriteAllText(Path.Combine(dir, "data", "soils.shp"), "x");
+		status.LAYER.AddLAYERRow("soils.shp", "soils", 1, Path.Combine(dir, "data"), false, false, "", -1, "", "", "", status.PROCESS[0]);
 
 		Process other = otherRunning ? Other("sdvwaitB") : null;
 		try { Support.ClearSdvMappingCache(ref status, dir, "sdvwaitB"); }
@@ -108,5 +112,6 @@ public class StatusFileTests : IDisposable
 
 		string[] left = Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n).ToArray();
 		Assert.Equal(otherRunning ? new[] { "map.lock", "other.txt" } : new[] { "map.lock" }, left);
+		Assert.True(File.Exists(Path.Combine(dir, "data", "soils.shp")));
 	}
 }
