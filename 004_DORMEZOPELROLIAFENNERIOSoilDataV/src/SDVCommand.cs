@@ -116,6 +116,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMxTools
 			}
 			// A fresh connector is made on every call, including each click, so the handler added
 			// in OnClick is attached to a new connector each time.
+			if(null != this.sdvConnection)
+			{
+				this.sdvConnection.SdvCommandStatus -= new MxSdvCommandEventHandler(sdvConnection_SdvCommandStatus);
+				this.sdvConnection.Dispose();
+			}
 			this.sdvConnection = new SdvConnector();
 		}			
 
