@@ -55,9 +55,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine
                     // A null table name is sent as a database null, so the lookup matches no
                     // columns and the table is saved with only its map unit keys.
                     cmd.Parameters.AddWithValue("@tableName", (object)tableName ?? DBNull.Value);
-                    // This reader stays open while the loop runs further commands on the same
-                    // context connection, so every column's work happens inside that single pass.
-                    SqlDataReader attributeReader = cmd.ExecuteReader();
+                    // The column settings are loaded into memory first, so the loop can run
+                    // further commands on the same context connection.
+                    DataTable attributeColumns = new DataTable();
+                    attributeColumns.Load(cmd.ExecuteReader());
+                    DataTableReader attributeReader = attributeColumns.CreateDataReader();
                     while (attributeReader.Read())
                     {
                         string columnPhysicalName = attributeReader["ColumnPhysicalName"].ToString();
@@ -153,8 +155,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine
             {
                 SqlContext.Pipe.Send(ex.Message);
                 // The stack trace follows the message so the caller sees where the failure
-                // happened; nothing is rethrown, so the procedure ends without an error status.
+                // happened; the exception is then rethrown, so the procedure ends with an error status.
                 SqlContext.Pipe.Send(ex.StackTrace);
+                throw;
             }
         }
     };

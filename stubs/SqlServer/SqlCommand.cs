@@ -33,6 +33,7 @@ namespace System.Data.SqlClient
 		internal SqliteCommand Prepared()
 		{
 			if (connection == null || connection.Inner == null) throw new InvalidOperationException("ExecuteReader requires an open and available Connection. The connection's current state is closed.");
+			if (connection.Reader != null && !connection.Reader.IsClosed) throw new InvalidOperationException("There is already an open DataReader associated with this Connection which must be closed first.");
 			inner.Connection = connection.Inner;
 			inner.CommandText = TSql.Translate(CommandText, connection);
 			inner.CommandTimeout = CommandTimeout;
@@ -41,14 +42,8 @@ namespace System.Data.SqlClient
 
 		public override int ExecuteNonQuery() { return Prepared().ExecuteNonQuery(); }
 		public override object ExecuteScalar() { return Prepared().ExecuteScalar(); }
-		/// <summary>Reads the whole result at once, so that further commands (a DROP TABLE too) can run on the
-		/// connection while the reader is open, as the procedure does; SQLite refuses a DROP while a read is pending.</summary>
-		public new SqlDataReader ExecuteReader()
-		{
-			DataTable rows = new DataTable();
-			using (DbDataReader r = Prepared().ExecuteReader()) rows.Load(r);
-			return new SqlDataReader(rows.CreateDataReader());
-		}
+		/// <summary>Until the reader is closed, the context connection runs no other command, as on the server.</summary>
+		public new SqlDataReader ExecuteReader() { return connection.Reader = new SqlDataReader(Prepared().ExecuteReader()); }
 		protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { return Prepared().ExecuteReader(behavior); }
 		public override void Cancel() { inner.Cancel(); }
 		public override void Prepare() { }
@@ -60,16 +55,45 @@ namespace System.Data.SqlClient
 	}
 
 	/// <summary>The rows of a query, read forward.</summary>
-	public sealed class SqlDataReader
+	public sealed class SqlDataReader : DbDataReader
 	{
 		private readonly DbDataReader r;
 
 		internal SqlDataReader(DbDataReader r) { this.r = r; }
 
-		public bool Read() { return r.Read(); }
-		public object this[int ordinal] { get { return r[ordinal]; } }
-		public object this[string name] { get { return r[name]; } }
-		public void Close() { r.Close(); }
+		public override bool Read() { return r.Read(); }
+		public override bool NextResult() { return r.NextResult(); }
+		public override void Close() { r.Close(); }
+		public override bool IsClosed { get { return r.IsClosed; } }
+		public override int Depth { get { return r.Depth; } }
+		public override int FieldCount { get { return r.FieldCount; } }
+		public override bool HasRows { get { return r.HasRows; } }
+		public override int RecordsAffected { get { return r.RecordsAffected; } }
+		public override object this[int ordinal] { get { return r[ordinal]; } }
+		public override object this[string name] { get { return r[name]; } }
+		public override DataTable GetSchemaTable() { return r.GetSchemaTable(); }
+		public override string GetName(int ordinal) { return r.GetName(ordinal); }
+		public override int GetOrdinal(string name) { return r.GetOrdinal(name); }
+		public override string GetDataTypeName(int ordinal) { return r.GetDataTypeName(ordinal); }
+		public override Type GetFieldType(int ordinal) { return r.GetFieldType(ordinal); }
+		public override object GetValue(int ordinal) { return r.GetValue(ordinal); }
+		public override int GetValues(object[] values) { return r.GetValues(values); }
+		public override bool IsDBNull(int ordinal) { return r.IsDBNull(ordinal); }
+		public override bool GetBoolean(int ordinal) { return r.GetBoolean(ordinal); }
+		public override byte GetByte(int ordinal) { return r.GetByte(ordinal); }
+		public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) { return r.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length); }
+		public override char GetChar(int ordinal) { return r.GetChar(ordinal); }
+		public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) { return r.GetChars(ordinal, dataOffset, buffer, bufferOffset, length); }
+		public override DateTime GetDateTime(int ordinal) { return r.GetDateTime(ordinal); }
+		public override decimal GetDecimal(int ordinal) { return r.GetDecimal(ordinal); }
+		public override double GetDouble(int ordinal) { return r.GetDouble(ordinal); }
+		public override float GetFloat(int ordinal) { return r.GetFloat(ordinal); }
+		public override Guid GetGuid(int ordinal) { return r.GetGuid(ordinal); }
+		public override short GetInt16(int ordinal) { return r.GetInt16(ordinal); }
+		public override int GetInt32(int ordinal) { return r.GetInt32(ordinal); }
+		public override long GetInt64(int ordinal) { return r.GetInt64(ordinal); }
+		public override string GetString(int ordinal) { return r.GetString(ordinal); }
+		public override Collections.IEnumerator GetEnumerator() { return ((Collections.IEnumerable)r).GetEnumerator(); }
 	}
 
 	public sealed class SqlDataAdapter : DbDataAdapter

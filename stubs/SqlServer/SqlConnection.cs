@@ -17,6 +17,8 @@ namespace System.Data.SqlClient
 	{
 		private string connectionString;
 		internal SqliteConnection Inner;
+		// The reader last opened on this connection: none other runs until it is closed.
+		internal SqlDataReader Reader;
 		private readonly HashSet<string> attached = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
 		// T-SQL's left() is registered as Jet's is (TSql hands the shared rules to the Jet stand-in).

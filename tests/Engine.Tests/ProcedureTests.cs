@@ -17,7 +17,7 @@ public class ProcedureTests
 		return Path.Combine(dir, "sdm.mdf");
 	}
 
-	private static string Host(params string[] args)
+	private static string Host(out int status, params string[] args)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("mono", "SqlServer.exe \"" + string.Join("\" \"", args) + "\"")
 		{
@@ -29,6 +29,7 @@ public class ProcedureTests
 		{
 			string output = host.StandardOutput.ReadToEnd();
 			host.WaitForExit();
+			status = host.ExitCode;
 			return output.Replace("\r", "");
 		}
 	}
@@ -38,11 +39,13 @@ public class ProcedureTests
 	{
 		// Drainage class: the tie of 302 (45 % each) goes to the lower sequence of the domain (tiebreakrule -1).
 		// Clay: 0 to 30 cm. Dwellings: the #sdvmain route. Corn yield: the constraints. Hydric: the map unit percent.
+		int status;
 		Assert.Equal("mukey | drclassdcd | claytotal | dwb | nirrcornyld | hydricpct\n"
 			+ "301 | Well drained | 24.1 | Somewhat limited | 157 | 30\n"
 			+ "302 | Well drained | 19 | Very limited | 120 | 10\n"
 			+ "303 | null | null | Not rated | null | 0\n",
-			Host(CopyOfSample(), "exec GenerateTable muaggatt, 'CC003'", "select * from muaggatt order by mukey"));
+			Host(out status, CopyOfSample(), "exec GenerateTable muaggatt, 'CC003'", "select * from muaggatt order by mukey"));
+		Assert.Equal(0, status);
 	}
 
 	[Fact]
@@ -54,7 +57,10 @@ public class ProcedureTests
 			sdmmgt.Open();
 			new SqliteCommand("insert into aggtabcol (TablePhysicalName, ColumnPhysicalName, attributename, algorithmname) values ('muaggatt', 'dwb', 'No Such Attribute', 'dominant condition')", sdmmgt).ExecuteNonQuery();
 		}
-		string output = Host(database, "exec GenerateTable muaggatt, CC003", "select count(*) as saved from muaggatt");
+		int status;
+		string output = Host(out status, database, "exec GenerateTable muaggatt, CC003", "select count(*) as saved from muaggatt");
+		// The procedure ends with an error status, so its caller sees the table was not filled.
+		Assert.Equal(1, status);
 		Assert.StartsWith("SDV attribute name not found: No Such Attribute\n", output);
 		Assert.EndsWith("saved\n0\n", output);
 	}

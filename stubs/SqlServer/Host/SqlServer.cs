@@ -3,6 +3,7 @@
 // in which the procedure is registered, and runs each statement given: "exec Name arg, arg" calls the
 // [SqlProcedure] method of that name, whose SqlContext.Pipe messages go to standard output; any other
 // statement runs as it is, and the rows it returns are printed, one line each, values separated by " | ".
+// A procedure that throws ends with an error: its message goes to standard error and the exit status is 1.
 using System;
 using System.IO;
 using System.Linq;
@@ -23,13 +24,23 @@ public static class SqlServerHost
 		string database = Path.GetFullPath(args[0]);
 		AppDomain.CurrentDomain.SetData("SqlServer.ContextDatabase", database);
 		Assembly engine = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine.dll"));
+		int status = 0;
 		foreach (string statement in args.Skip(1))
 		{
 			Match exec = Regex.Match(statement, @"^\s*exec\s+(\w+)\s*(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-			if (exec.Success) Execute(engine, exec.Groups[1].Value, exec.Groups[2].Value);
-			else Query(database, statement);
+			if (!exec.Success) Query(database, statement);
+			else try
+			{
+				Execute(engine, exec.Groups[1].Value, exec.Groups[2].Value);
+			}
+			catch (TargetInvocationException e)
+			{
+				// The procedure ended with an error; the next statement still runs.
+				Console.Error.WriteLine("A .NET Framework error occurred during execution of user-defined routine " + exec.Groups[1].Value + ": " + e.InnerException.Message);
+				status = 1;
+			}
 		}
-		return 0;
+		return status;
 	}
 
 	private static void Execute(Assembly engine, string name, string arguments)
