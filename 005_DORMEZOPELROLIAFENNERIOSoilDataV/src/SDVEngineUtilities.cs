@@ -221,8 +221,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine {
                     if(GetAttributeValue(drule, "primaryconcolname").Length>0){
                         constraints.Append("<Group Name='Data Selection Options'>");
                         // Labels go inside single-quoted attributes, so apostrophes become &apos;
-                        // to keep the XML well formed. Aggregate makes the same replacement when
-                        // it looks the parameter up by name.
+                        // to keep the XML well formed. Aggregate looks the parameter up by the same
+                        // trimmed label.
                         constraints.Append("<Parameter Name='"+GetAttributeValue(drule, "primaryconstraintlabel").Replace("'", "&apos;")+"' ControlType='DropDownList' MultipleSelect='False' MinimumSelected='1' MaximumSelected='1' ListType='Dynamic'");
                         if(ProvideConstraintQueries){
                             // tables and joins are the attribute table's From and Where path from
@@ -379,9 +379,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine {
             try{
                 AP=new SDVAggregationParameters();
                 // A rule with a primary constraint column needs a non-blank choice. The lookup
-                // escapes apostrophes in the label the same way FinishRules wrote it.
+                // uses the same trimmed label that FinishRules wrote.
                 if(GetAttributeValue(DRRule, "primaryconcolname").Length>0){
-                    if((node=ParameterXML.SelectSingleNode(".//Parameter[@Name='"+DRRule["primaryconstraintlabel"].ToString().Replace("'", "&apos;")+"']")) != null){
+                    if((node=ParameterXML.SelectSingleNode(".//Parameter[@Name="+XPathLiteral(GetAttributeValue(DRRule, "primaryconstraintlabel"))+"]")) != null){
                         // One-element arrays: FetchData supports several constraint pairs ORed
                         // together, but a form carries one choice.
                         AP.PrimaryConstraint=new string[1];
@@ -874,6 +874,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine {
             // because every 'cointerp' in its text is renamed, and stores its rows in #sdvmain.
             // Last, #sdvmain is read with the UNION parts appended. These tables live only in this
             // connection's session.
+            try{
             if(SDMCointerp){
                 o="select i.cokey, mrulekey, mrulename, ruledepth, interphr, interphrc, seqnum into #sdvcointerp from mapunit m, component c, cointerp i where m.mukey = c.mukey and c.cokey = i.cokey";
                 if(mukeyList.Length>0)o+=" and m.mukey in ("+mukeyList+")";
@@ -901,14 +902,15 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine {
             ds.Tables["Results"].Columns.Add("rating", Type.GetType("System.String"));
             ds.Tables["Results"].Columns.Add("pctofmapunit", Type.GetType("System.Int32"));
             ds.AcceptChanges();
-
-            if(SDMCointerp){
-                // The temp tables are dropped only after the fill has copied their rows into the
-                // DataSet.
-                string dropQuery="drop table #sdvmain; drop table #sdvcointerp";
+            }finally{
+            if(SDMCointerp && db.State==ConnectionState.Open){
+                // The temp tables are dropped once the fill has copied their rows into the
+                // DataSet, or when a step fails, so none stay in the session.
+                string dropQuery="if object_id('tempdb..#sdvmain') is not null drop table #sdvmain; if object_id('tempdb..#sdvcointerp') is not null drop table #sdvcointerp";
                 if(db is SqlConnection) cmd = new SqlCommand(dropQuery, (SqlConnection)db);
                     else cmd = new OleDbCommand(dropQuery, (OleDbConnection)db);
                 cmd.ExecuteNonQuery();
+            }
             }
             return(ds);
         }
@@ -1452,6 +1454,13 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine {
 // ------------------------------------------
         private static string SqlLiteral(string value){
             return(value==null?null:value.Replace("'", "''"));
+        }
+
+// ------------------------------------------
+        private static string XPathLiteral(string value){
+            if(value.IndexOf('\'')<0)return("'"+value+"'");
+            if(value.IndexOf('"')<0)return("\""+value+"\"");
+            return("concat('"+value.Replace("'", "',\"'\",'")+"')");
         }
 
 // ------------------------------------------

@@ -2,7 +2,8 @@
 // engine sends into SQLite SQL by general rules. String literals stay as they are. "SELECT list INTO t
 // FROM ..." becomes "CREATE TABLE t AS SELECT list FROM ..." (a TEMP table when t is a #name); #names are
 // bracketed, since SQLite reads no '#' in a bare name; a three-part name db.schema.t becomes db.t, the
-// database db attached to the connection. What T-SQL shares with Jet SQL ('+' joining strings, left(),
+// database db attached to the connection; "IF OBJECT_ID('tempdb..#t') IS NOT NULL DROP TABLE #t" becomes
+// "DROP TABLE IF EXISTS [#t]". What T-SQL shares with Jet SQL ('+' joining strings, left(),
 // an ORDER BY after a UNION naming output columns) goes on to the Jet stand-in's translator (JetSql).
 using System.Data.OleDb;
 using System.Text;
@@ -46,6 +47,7 @@ namespace System.Data.SqlClient
 
 		private static string Statement(string statement, string into)
 		{
+			statement = Regex.Replace(statement, @"^\s*if\s+object_id\s*\(\s*'tempdb\.\.#\w+'\s*\)\s+is\s+not\s+null\s+drop\s+table\b", "drop table if exists", RegexOptions.IgnoreCase);
 			if (into != null) statement = "create " + (into.StartsWith("[#") ? "temp " : "") + "table " + into + " as " + statement;
 			return JetSql.Translate(statement);
 		}
