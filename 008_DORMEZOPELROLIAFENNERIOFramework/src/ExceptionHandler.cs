@@ -57,7 +57,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.ExceptionManagement
 			XmlTextWriter writer = null;
 			//this allows for writing to the file
 			//true simply appends and doesn't overwrite previous stack traces in this file.
-			StreamWriter sw;
+			StreamWriter sw = null;
 
 			// Any failure while writing is reported by message box and event log rather than
 			// thrown, so handling an error never raises a new one.
@@ -107,9 +107,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.ExceptionManagement
 			{
 				// Closing the XmlTextWriter also closes the underlying StreamWriter and releases
 				// the file; if the constructor or serialization throws first, the StreamWriter is
-				// left open.
+				// closed directly.
 				if(writer != null) 
 					writer.Close();
+				else if(sw != null)
+					sw.Close();
 			}
 		}//end of method
 
