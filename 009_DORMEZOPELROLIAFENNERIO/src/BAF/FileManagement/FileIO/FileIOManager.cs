@@ -60,8 +60,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.FileManagement.FileIO
         /// </summary>
         public bool Exists
         {
-            // Reads the cached file.Exists, so a file created by WriteFile may still report false
-            // here.
+            // Refreshes the file state before reading file.Exists.
             get { return FileExists(); }
         }
 
@@ -95,6 +94,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.FileManagement.FileIO
 
         private bool FileExists()
         {
+            file.Refresh();
             if (!file.Exists)
             {
                 return false;
@@ -115,6 +115,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.FileManagement.FileIO
         public void CreateFile()
         {
             // Close releases the handle right away so the new file can be opened again.
+            file.Refresh();
             if (!file.Exists)
                 file.Create().Close();
         }
@@ -124,7 +125,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.FileManagement.FileIO
         /// </summary>
         public void DeleteFile()
         {
-            if (file.Exists)
+            if (FileExists())
                 file.Delete();
         }
 
