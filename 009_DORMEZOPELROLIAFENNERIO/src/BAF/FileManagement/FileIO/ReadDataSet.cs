@@ -12,15 +12,18 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.FileManagement.FileIO
 	public class ReadDataSet
 	{
 		/// <summary>
-		/// Static fields are shared by every call, so concurrent calls on different threads
-		/// overwrite each other's rows and columns.
+		/// Static fields are held per thread, so calls on different threads each keep their
+		/// own rows and columns.
 		/// </summary>
+		[ThreadStatic]
 		private static DataRowCollection rows;
+        [ThreadStatic]
         private static DataColumnCollection columns;
+        [ThreadStatic]
         private static ArrayList outCollection;
         /// <summary>
-        /// Returns the first row's column text, or null when the table or column is missing; an
-        /// empty table also gives null.
+        /// Returns the column text of the first row that has a value, or null when the table or
+        /// column is missing; an empty table also gives null.
         /// </summary>
         public static string GetRowValue(DataSet ds, string table, string column)
         {
@@ -34,9 +37,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.FileManagement.FileIO
                     {
                         foreach (DataRow dr in rows)
                         {
-                            // ToString never yields null here, so the first row always ends the
-                            // loop, and a DBNull cell comes back as an empty string.
-                            value = dr[column].ToString();
+                            // A DBNull cell gives null, so the first row with a value ends the loop.
+                            value = dr.IsNull(column) ? null : dr[column].ToString();
 		                    if( value != null)
 			                {
                                 return value;
