@@ -42,11 +42,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.FileManagement.FileIO
 			{
 				if(nod != null)
 				{
-					// Casting each child to XmlElement throws when a node holds text or comments
-					// beside its elements.
-					foreach(XmlElement el in nod)
+					// Children that are not elements, such as text or comments, are skipped.
+					foreach(XmlNode el in nod)
 					{
-						if(el.Name == label)
+						if(el.NodeType == XmlNodeType.Element && el.Name == label)
 						{
 							outValue = el.InnerText;
 							break;
@@ -69,9 +68,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.FileManagement.FileIO
 			{
 					// No null check here, unlike the single-value lookup; each match is added in
 					// document order.
-					foreach(XmlElement el in nod)
+					foreach(XmlNode el in nod)
 					{
-						if(el.Name == label)
+						if(el.NodeType == XmlNodeType.Element && el.Name == label)
 						{
                             values.Add(el.InnerText);
 						}
