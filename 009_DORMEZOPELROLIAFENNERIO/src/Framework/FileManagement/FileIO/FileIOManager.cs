@@ -84,6 +84,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.FileManagement.FileIO
 		/// <returns>True if the file exists.</returns>
 		private bool FileExists()
 		{
+			file.Refresh();
 			if (!file.Exists) return false; 
 			else return true;
 		}
@@ -93,7 +94,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.FileManagement.FileIO
 		/// </summary>
 		public void CreateFile()
 		{ 
-			if(!file.Exists)
+			if(!FileExists())
 				file.Create().Close(); 
 		}
 
@@ -102,7 +103,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.FileManagement.FileIO
 		/// </summary>
 		public void DeleteFile()
 		{
-			if(file.Exists)
+			if(FileExists())
 				file.Delete();
 		}
 
