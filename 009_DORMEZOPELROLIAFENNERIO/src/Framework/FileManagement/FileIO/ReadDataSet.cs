@@ -35,7 +35,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.FileManagement.FileIO
 
 				foreach(DataRow row in rows)
 				{
-					values =  row[column].ToString();
+					values =  row.IsNull(column) ? null : row[column].ToString();
 					if(values != null)
 						return values;        
 				}
