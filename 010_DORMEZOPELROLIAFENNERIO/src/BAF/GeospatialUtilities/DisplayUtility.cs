@@ -9,8 +9,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 	public class DisplayUtility
 	{
 		/// <summary>
-		/// This static is overwritten by any legend that sets ColorRampAlgorithm, so later legends
-		/// with no algorithm inherit the last one used, across every caller.
+		/// Algorithm used for any legend that does not set ColorRampAlgorithm.
 		/// </summary>
 		private static int defaultAlgorithmTypeId = 2;
 
@@ -81,7 +80,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 					int rColorIdx = 0;
 					int listSize = -1;
 					// Count comes from GetValues when present, otherwise from GetLowerValues; with
-					// neither, listSize stays -1 and the while loop never reaches it.
+					// neither, listSize stays -1 and the while loop is skipped.
 					if (mapLegend.GetValues != null)
 					{
 						listSize = mapLegend.GetValues.Count;
@@ -94,7 +93,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 						}//end if 
 					}//end else
 
-					while (presetIdx != listSize)
+					while (presetIdx < listSize)
 					{
 						IRgbColor color				= new RgbColorClass();
 						// GetColors is a flat R,G,B list, three entries per class: class 2 reads
@@ -207,14 +206,15 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 
 					// Set a color ramp algorithm, but first we need to know what the default algorithm type in
 					// our prior installation was.
+					int algorithmTypeId = defaultAlgorithmTypeId;
 					if (mapLegend.ColorRampAlgorithm > -1)
 					{
 						// A type ramp id has been specified...
-						defaultAlgorithmTypeId = mapLegend.ColorRampAlgorithm;
+						algorithmTypeId = mapLegend.ColorRampAlgorithm;
 					}//end if
 
 					// Determine the type of color ramp algorithm to be used...
-					algRamp.Algorithm = GetCRAlgType(defaultAlgorithmTypeId);
+					algRamp.Algorithm = GetCRAlgType(algorithmTypeId);
 
 					// Set the color ramps associated with the algorithmic color ramp instance
 					algRamp.FromColor = minColor;
@@ -318,7 +318,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			colorRamp = GetColorRamp(legend);
 
 			// -1 means size from the legend: class count first, then the lower-value count, then
-			// the color count divided into no groups.
+			// the color count divided into R,G,B triples.
 			if (size == -1)
 			{
 				if (legend.GetClasses != -1)
@@ -333,7 +333,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 				}//end else
 				else
 				{
-					colorRamp.Size = legend.GetColors.Count;
+					colorRamp.Size = legend.GetColors.Count / 3;
 				}//end else
 
 				// If the resulting color ramp is a preset color ramp then set the size to 13,
