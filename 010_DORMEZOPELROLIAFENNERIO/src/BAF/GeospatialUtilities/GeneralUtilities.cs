@@ -323,19 +323,20 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                         cbRend.set_Symbol(d, fillSymb as ISymbol);
                         double cl = Convert.ToDouble(classList[d]);
                         cbRend.set_Break(d, cl);
+                        int li = sortClassesAsc ? d : classCount - 1 - d;
 
                         // Without legend labels, each class is labelled "> lower AND <= upper"
-                        // from the legend values at the same index.
+                        // from the legend values of the same class.
                         if (legend.GetLabels == null)
                         {
-                            string classLabel = "> " + legend.GetLowerValues[d].ToString() + " AND <= "
-                                + legend.GetUpperValues[d].ToString();
+                            string classLabel = "> " + legend.GetLowerValues[li].ToString() + " AND <= "
+                                + legend.GetUpperValues[li].ToString();
 
                             cbRend.set_Label(d, classLabel);
                         }
                         else
                         {
-                            cbRend.set_Label(d, legend.GetLabels[d].ToString());
+                            cbRend.set_Label(d, legend.GetLabels[li].ToString());
                         }
                     }
                 }
@@ -449,7 +450,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                 int breakCount = 0;
 
                 string fillValue, fillDescr;
-                do
+                while (uniqueValueIndex != uniqueCount)
                 {
                     fillValue = null;
                     fillDescr = null;
@@ -461,6 +462,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                     {
                         fillValue = mapLegend.GetValues[uniqueValueIndex].ToString();
                         fillDescr = mapLegend.GetLabels[uniqueValueIndex].ToString();
+                    }
+                    else if (mapLegend.GetLowerValues != null)
+                    {
+                        fillValue = mapLegend.GetLowerValues[uniqueValueIndex].ToString();
+                        fillDescr = fillValue;
                     }
                     else
                     {
@@ -509,10 +515,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                             uniqueValueRend.AddValue(fillValue, dSColNam, fillSymb as ISymbol);
                         }
 
-                        // Only the first value of each display sequence sets the label and symbol
-                        // and counts toward breakCount. breakCount is the number of distinct
-                        // colors the ramp must supply.
-                        if (!sequenceList.Contains(displayNum)) // check to ensure we're adding in the correct symbol
+                        // Only the first value of each display sequence, and every value without
+                        // one, sets the label and symbol and counts toward breakCount. breakCount
+                        // is the number of distinct colors the ramp must supply.
+                        if (displayNum == -1 || !sequenceList.Contains(displayNum)) // check to ensure we're adding in the correct symbol
                         {
                             uniqueValueRend.set_Label(fillValue, fillDescr);
                             uniqueValueRend.set_Symbol(fillValue, fillSymb as ISymbol);
@@ -531,7 +537,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                     GCComObject(fillSymb);
 
                     uniqueValueIndex++;
-                } while (uniqueValueIndex != uniqueCount);
+                }
 
                 // Define the domain of the colors through fitting the string domain to the
                 // the predefined color space.
@@ -881,6 +887,13 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 
                 // Success is judged by the file existing afterwards, because the export call may
                 // finish without producing it.
+                if (interact)
+                {
+                    string outFileName = outDSName.Name.EndsWith(DATASET_EXTENSION, StringComparison.OrdinalIgnoreCase)
+                        ? outDSName.Name : outDSName.Name + DATASET_EXTENSION;
+                    outShapeFile = new FileInfo(outDSName.WorkspaceName.PathName + "\\" + outFileName);
+                }
+                outShapeFile.Refresh();
                 if (!outShapeFile.Exists)
                 {
                     MessageOut("Shapefile '" + outDSName.Name + "' could not be created.\n\n", MessageBoxIcon.Exclamation);
@@ -1063,8 +1076,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                     fSizeInit = fInfo.Length;
                 }
 
-                // Copying happens only in selection mode with a layer. Otherwise the array stays
-                // empty and the "no layers" message is shown.
+                // Copying needs a layer. Without one the array stays empty and the "no layers"
+                // message is shown.
                 if (selSetOnly && featLayer != null)
                 {
                     IFeatureSelection featSel = featLayer as IFeatureSelection;
@@ -1088,6 +1101,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                         if (selCount)
                             LayerUtility.UnSelectFeatures(featLayer, null);
                     }
+                }
+                else if (featLayer != null)
+                {
+                    // All features of the layer are copied.
+                    featLayerArray.Add(featLayer as ITable);
                 }
 
                 // Create a new Shapefile
