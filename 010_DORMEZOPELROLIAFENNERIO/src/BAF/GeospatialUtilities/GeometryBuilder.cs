@@ -308,7 +308,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			ymin = -1;
 			ymax = -1;
 
-			if (geoFeature != null)
+			if (geoFeature != null && geoFeature.Shape != null)
 			{
 				IEnvelope geownEnvelope = geoFeature.Shape.Envelope;
 				if (geownEnvelope != null)
