@@ -418,7 +418,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 				if (values == null || labels == null)
 				{
 					values = rXml.GetAttributes("Labels","value");
-					labels = rXml.GetAttributes("Labels","label");
+					labels = rXml.GetAttributes("Labels","label") ?? labels;
 				}
 				
 				classes = Convert.ToInt16(rXml.GetAttribute("Legend_Elements","classes"));
@@ -428,6 +428,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 				
 				// If the arraylist contains duplicate values there is an error in the XML file
 				// Or if the arrays have not been specified in the XML file for this type of map legend
+				ArrayList colorOrders = (orders != null) ? new ArrayList(orders) : null;
 				if (orders != null)
 				{
 					ArrayList dup = new ArrayList();
@@ -514,7 +515,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 							ArrayList temp_G = new ArrayList(aGreen);					
 							ArrayList temp_B = new ArrayList(aBlue);
 							int i = 0;
-							foreach (string s in orders)
+							foreach (string s in colorOrders)
 							{
 								aRed.RemoveAt(Convert.ToInt32(s));
 								aRed.Insert(Convert.ToInt32(s),temp_R[i]);
