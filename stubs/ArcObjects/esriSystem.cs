@@ -54,7 +54,7 @@ namespace ESRI.ArcGIS.esriSystem
 		public object GetProperty(string name) { object v; return props.TryGetValue(name, out v) ? v : null; }
 	}
 
-	public enum esriUnits { esriUnknownUnits, esriFeet, esriYards, esriMiles, esriMeters, esriKilometers, esriDecimalDegrees }
+	public enum esriUnits { esriUnknownUnits, esriFeet, esriYards, esriMiles, esriNauticalMiles, esriMeters, esriKilometers, esriDecimalDegrees }
 
 	public interface IUnitConverter { double ConvertUnits(double value, esriUnits inUnits, esriUnits outUnits); }
 
@@ -67,6 +67,7 @@ namespace ESRI.ArcGIS.esriSystem
 				case esriUnits.esriFeet: return 0.3048;
 				case esriUnits.esriYards: return 0.9144;
 				case esriUnits.esriMiles: return 1609.344;
+				case esriUnits.esriNauticalMiles: return 1852;
 				case esriUnits.esriKilometers: return 1000;
 				case esriUnits.esriMeters: return 1;
 				default: throw new NotImplementedException("Unit " + u + " has no linear size.");

@@ -310,7 +310,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 					units = esriUnits.esriYards;
 					break;
 				case 9030:
-					units = esriUnits.esriMiles;
+					units = esriUnits.esriNauticalMiles;
 					break;
 				case 9102:
 					units = esriUnits.esriDecimalDegrees;
@@ -401,6 +401,14 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			// Confirm that the new feature class was successfully created by checking for a null value
 			if (clonedFeatLayer.FeatureClass != null)
 			{
+				// Use GeoDatasetSchemaEdit to make schema edits to the change made during
+				// the projection exercise.
+				IGeoDataset geoDataSet = clonedFeatLayer.FeatureClass as IGeoDataset;
+				IGeoDatasetSchemaEdit geoDataSetEdit = geoDataSet as IGeoDatasetSchemaEdit;
+				// The feature class is created with the source field definitions, so its spatial
+				// reference is switched to the output one before any feature is stored.
+				geoDataSetEdit.AlterSpatialReference(outputSPRef);
+
 				// The field count comes from the source fields, and the same index is used for
 				// both the new and the source feature, so the two schemas must keep the same
 				// order.
@@ -409,6 +417,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 				// A recycling cursor (true) reuses one feature object, so each value is copied out
 				// before NextFeature is called again.
 				IFeatureCursor featCursor	= inputFeatLayer.Search(null, true);
+				try
+				{
 				IFeature nextFeat			= featCursor.NextFeature();
 				IFeature projectedFeat;
 				object fieldValue;
@@ -458,14 +468,12 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 					nextFeat = featCursor.NextFeature();
 					
 				}//end while(nextFeat != null)
+				}
+				finally
+				{
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(featCursor);
+				}
 				
-				// Use GeoDatasetSchemaEdit to make schema edits to the change made during
-				// the projection exercise.
-				IGeoDataset geoDataSet = clonedFeatLayer.FeatureClass as IGeoDataset;
-				IGeoDatasetSchemaEdit geoDataSetEdit = geoDataSet as IGeoDatasetSchemaEdit;
-				// The feature class is created with the source field definitions, so its spatial
-				// reference is switched to the output one only after all features are stored.
-				geoDataSetEdit.AlterSpatialReference(outputSPRef);
 			}//end if (clonedFeatLayer.FeatureClass)
 
 		}//end projectFeatureLayer method
@@ -544,7 +552,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			bool inCSTypeIsGCS, int csTypeOutCoordinatesNeed, bool outCSTypeIsGCS)
 		{
 			// The array holds X,Y pairs. An odd length ends up reading past the final slot, and
-			// the catch below swallows the error.
+			// the catch below passes the error on to the caller.
 			if (coordinates.Length < 3)
 			{
 				throw new ApplicationException("The argument array \'coordinates\' does not contain the correct number of values.");
@@ -597,6 +605,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			}
 			catch(Exception)
 			{
+				throw;
 				
 			}
 		}
