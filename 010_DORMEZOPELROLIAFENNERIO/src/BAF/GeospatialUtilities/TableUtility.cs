@@ -185,9 +185,12 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                     if (item != null) { updCursor.UpdateRow(row); }
 					row = updCursor.NextRow();
 				}
-                Marshal.ReleaseComObject(updCursor);
              }
              catch(Exception ex) { throw new Exception("An error occurred adding data to a table column", ex); }
+             finally
+             {
+                if (updCursor != null) { Marshal.ReleaseComObject(updCursor); }
+             }
 			return true;
 		}
 
@@ -495,7 +498,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
             }
             else
             {
-                tblSort.set_Ascending(columnName, true);
+                tblSort.set_Ascending(columnName, false);
             }
         }
 
