@@ -88,6 +88,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities {
             count = mapLegend.GetValues.Count;
           } else if (mapLegend.GetLowerValues != null) {
             count = mapLegend.GetLowerValues.Count;
+          } else if (mapLegend.GetColors != null) {
+            count = mapLegend.GetColors.Count / 3;
           }
 
           // GetColors is flat, three entries per class; e.g. 4 classes need 12 entries, class 2
@@ -109,7 +111,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities {
           //The multipart utility must have a minimum of 13 classes per part.
           //The minimum request was met with the customers so they wouldn't
           //have to figure a way to fill their extra parts with nulls.
-          while (i != 13) {
+          while (i < 13) {
             IRgbColor rgbColor = new RgbColorClass();
             rgbColor.Red = 0;
             rgbColor.Green = 0;
@@ -300,7 +302,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities {
             colorRamp.Size = legend.GetLowerValues.Count;
           } else {
             //Must be a preset ramp with values.
-            colorRamp.Size = legend.GetColors.Count;
+            colorRamp.Size = legend.GetColors.Count / 3;
           }
         }
 
