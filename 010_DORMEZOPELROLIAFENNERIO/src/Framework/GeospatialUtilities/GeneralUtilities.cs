@@ -222,13 +222,13 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                             object upper = x;
 
                             //Check if this is the first class break from the IClassBreaksGenerator.
-                            if (index != 0 || classes == 1)
+                            if (index != 0 || (classes == 1 && _classBreaks.Length == 1))
                             {
                                 //Use the upper and lower to set the upper for class ie the break
                                 //Used to compensate for the class break algorithm to take into account the actual values in the table.
                                 if (classes == 1)
                                 {
-                                    if (index > 0)
+                                    if (index > 1)
                                     {
                                         break;
                                     }
@@ -334,15 +334,16 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                             fillSymbol.Color = enumColors.Next();
                             classBreaksRenderer.set_Symbol(k, fillSymbol as ISymbol);
                             double u = System.Convert.ToDouble(uppers[k]);
+                            int m = (min > max) ? count - 1 - k : k;
                             classBreaksRenderer.set_Break(k, u);
                             if (legend.GetLabels == null)
                             {
-                                defName = "> " + legend.GetLowerValues[k].ToString() + " AND <= " + legend.GetUpperValues[k].ToString();
+                                defName = "> " + legend.GetLowerValues[m].ToString() + " AND <= " + legend.GetUpperValues[m].ToString();
                                 classBreaksRenderer.set_Label(k, defName);
                             }
                             else
                             {
-                                classBreaksRenderer.set_Label(k, legend.GetLabels[k].ToString());
+                                classBreaksRenderer.set_Label(k, legend.GetLabels[m].ToString());
                             }
                         }
                     }
@@ -426,7 +427,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                 if (mapLegend.GetValues != null) // Handles Representation rendering
                     rowCnt = mapLegend.GetValues.Count;
                 else if (mapLegend.GetLowerValues != null)  // Handles Representation numeric rendering
+                {
                     rowCnt = mapLegend.GetLowerValues.Count;
+                    for (int i = 0; i != rowCnt; i++)
+                        values.Add(mapLegend.GetLowerValues[i]);
+                }
                 else
                 {
                     // Get distinct values array
@@ -454,8 +459,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                 ArrayList value_seq = new ArrayList();
                 int count = 0;
 
-                // The body runs at least once before the count is tested, so at least one value
-                // must be available.
+                // The loop is skipped when no value is available.
+                if (rowCnt != 0)
                 do
                 {
                     string value = null;
@@ -507,7 +512,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 
                         // Only the first value seen for a sequence number gets its own label and
                         // symbol. symbolCnt counts the distinct colours the ramp must supply.
-                        if (!value_seq.Contains(seq))
+                        if (seq == -1 || !value_seq.Contains(seq))
                         {
                             groupedValueRenderer.set_Label(value, label);
                             groupedValueRenderer.set_Symbol(value, fillSymbol as ISymbol);
@@ -518,8 +523,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                             symbolCnt++;
                         }
 
-                        // The sequence is recorded even when it is -1, which is what lets the
-                        // branch above tell repeated unsequenced values apart.
+                        // The sequence is recorded even when it is -1.
                         value_seq.Add(seq);
                     }
                     GCComObject(fillSymbol);
@@ -704,9 +708,19 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             {
                 if (mapRef != null)
                 {
-                    // Add the featLayer to the map.
-                    featLayer.Visible = true;
-                    mapRef.AddLayer(featLayer);
+                    if (featLayer != null)
+                    {
+                        // Add the featLayer to the map.
+                        featLayer.Visible = true;
+                        mapRef.AddLayer(featLayer);
+                    }
+                    else
+                    {
+                        // Add the standalone table to the map.
+                        IStandaloneTable standaloneTable = new StandaloneTableClass();
+                        standaloneTable.Table = newMapLayer as ITable;
+                        (mapRef as IStandaloneTableCollection).AddStandaloneTable(standaloneTable);
+                    }
                 }
                 else return false;
             }
@@ -818,6 +832,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                 }
                 else return false;
                 // If shapefile has not been created report it.
+                file1.Refresh();
                 if (!file1.Exists)
                 {
                     MessageOut("Shapefile '" + datasetName.Name + "' could not be created.\n\n", MessageBoxIcon.Warning);
@@ -1047,8 +1062,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                         }
                     }
                 }
+                else if (featLayer != null)
+                    inputArray.Add(featLayer);
                   
-                // Without selSetOnly or a layer, nothing is added, so the copy reports that no
+                // Without a layer, nothing is added, so the copy reports that no
                 // layers were found.
                 if (inputArray.Count > 0)
                 {
@@ -1257,8 +1274,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             while (dataset != null)
             {
                 string lname = dataset.Name.ToLower();
-                // Find the dataset in the enumeration whose lower case name matches the requested name.
-                if (lname == name)
+                // Find the dataset in the enumeration whose lower case name matches the lower case requested name.
+                if (lname == name.ToLower())
                     break;
                 dataset = datasets.Next();
             }
