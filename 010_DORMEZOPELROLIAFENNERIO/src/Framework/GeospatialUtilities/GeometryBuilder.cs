@@ -259,7 +259,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 			xmin = -1; xmax = -1; ymin = -1; ymax = - 1;
 			if (geoFeature != null)
 			{
-				IEnvelope envelope = geoFeature.Shape.Envelope;
+				IGeometry shape = geoFeature.Shape;
+				IEnvelope envelope = shape != null ? shape.Envelope : null;
 				if (envelope != null)
 				{	
 					xmin = envelope.XMin;
