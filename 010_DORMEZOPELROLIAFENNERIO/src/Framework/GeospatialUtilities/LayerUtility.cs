@@ -393,8 +393,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             if (table == null)
                 throw new ArgumentNullException();
 
-            // The table is treated as a feature class, and the same object must also expose
-            // IFeatureSelection for the selection below.
+            // The table is treated as a feature class, which is wrapped in a feature layer to
+            // obtain IFeatureSelection for the selection below.
             IFeatureClass layer = table as IFeatureClass;
             IFeatureSelection mapFeatSelection = null;
 
@@ -407,7 +407,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 
             try
             {
-                mapFeatSelection = layer as IFeatureSelection;
+                IFeatureLayer featLayer = new FeatureLayerClass();
+                featLayer.FeatureClass = layer;
+                mapFeatSelection = featLayer as IFeatureSelection;
 
                 IQueryFilter queryFilter = new QueryFilterClass();
                 if (whereClause == null)
@@ -738,8 +740,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                         {
                             // Get shapefile reference
                             string shpStr = dType;
-                            // Every layer visited here is treated as a feature layer with a
-                            // feature class.
+                            // Layers that are not feature layers are passed over; the others are
+                            // treated as having a feature class.
+                            if (featLayer == null)
+                                break;
                             esriGeometryType layerGeomType = featLayer.FeatureClass.ShapeType;
 
                             // The layer is used when its data source type string equals any entry
@@ -807,7 +811,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                             } // end feature selected.
                         } // end shapefile layer contained.
 
-                        layer = enumLayer.Next() as IFeatureLayer;
+                        layer = enumLayer.Next();
                     } // end of layer loop.
                 }
             }
@@ -943,9 +947,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             {
                 if (map != null)
                 {
-                    // The enumeration is requested for the group-layer type; each non-group layer
-                    // returned is treated as a feature layer.
-                    enumLayer = GetEnumLayer(map, esriLayerProgID.IGroupLayer);
+                    // The enumeration covers all layer types; group layers and other non-feature
+                    // layers are passed over.
+                    enumLayer = GetEnumLayer(map, esriLayerProgID.UNKNOWN);
                     groupedFeatLayer = new GroupLayerClass();
 
                     ILayer typeLayer = enumLayer.Next();
@@ -958,7 +962,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                             // typecast layer object to feature layer.
                             featLayer = typeLayer as IFeatureLayer;
                             // get featureselection from feature layer.
-                            if (featLayer.FeatureClass.ShapeType == geomTypeToGroup)
+                            if (featLayer != null && featLayer.FeatureClass.ShapeType == geomTypeToGroup)
                             {
                                 featSel = featLayer as IFeatureSelection;
                                 if (featSel.SelectionSet.Count > 0)
@@ -1224,6 +1228,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 				if ((map != null) && (layer != null))
 				{
 					mapLayers = GetEnumLayer(map, esriLayerProgID.UNKNOWN);
+					if (mapLayers == null)
+						return ((int)-1);
 
 					mapLayer = mapLayers.Next();
 					while(mapLayer != null)
@@ -1666,9 +1672,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 
                         // insert corresponding value into rowBuff
                         int outputInsertRowBuff = rowBuff.Fields.FindField(colName);
-                        // The input value is read by the output column name, not by inColumns, so
-                        // copied columns need the same name in both tables.
-                        int inputInsertCursor = inRow.Fields.FindField(colName);
+                        // The input value is read by the matching inColumns name, needed only when
+                        // the attribute entry is null.
+                        int inputInsertCursor = attributes[colIteration] == null ?
+                            inRow.Fields.FindField(inColumns[colIteration]) : -1;
 
                         // Non-editable output fields such as the object ID are skipped, so their
                         // values are never written.
@@ -1731,6 +1738,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                     GeneralUtilities.GCComObject(inRow);
                     inRow = inCursor.NextRow();
                 }
+                insert.Flush();
             }
             finally
             {
@@ -1795,9 +1803,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 
                         // insert corresponding value into rowBuff
                         int outputInsertRowBuff = rowBuff.Fields.FindField(colName);
-                        // The input value is read by the output column name, not by inColumns, so
-                        // copied columns need the same name in both tables.
-                        int inputInsertCursor = inRow.Fields.FindField(colName);
+                        // The input value is read by the matching inColumns name, needed only when
+                        // the attribute entry is null.
+                        int inputInsertCursor = attributes[colIteration] == null ?
+                            inRow.Fields.FindField(inColumns[colIteration]) : -1;
 
                         if (rowBuff.Fields.get_Field(outputInsertRowBuff).Editable)
                         {
@@ -2452,6 +2461,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             if (colType != esriFieldType.esriFieldTypeDouble)
                 throw new Exception("Data is not of correct data type.");
 
+            try
+            {
             featCursor = featLayer.Search(null, false);
             feature = featCursor.NextFeature();
             while (feature != null)
@@ -2492,6 +2503,13 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                     throw new Exception("Geometry not correct type for this operation.");
 
                 feature = featCursor.NextFeature();
+            }
+            }
+            finally
+            {
+                // release COM objects
+                if (featCursor != null)
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(featCursor);
             }
         }
 
@@ -2604,10 +2622,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                     
                     currRow = cursor.NextRow();
                 }
-
-                if (cursor != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(cursor);
             }
+
+            if (cursor != null)
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(cursor);
         }
 
         /// <summary>
@@ -2629,9 +2647,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 
         private int GetUniqFileID(string fileNam, string filePath, string fileExt)
         {
-            // A null extension concatenates as an empty string, so the probe is the bare file name
-            // inside filePath.
-            System.IO.FileInfo fi = new System.IO.FileInfo(filePath + "/" + fileNam + fileExt);
+            // A null extension stands for the shapefile extension. The first probe is the name a
+            // -1 return produces, since callers append the returned number directly.
+            if (fileExt == null)
+                fileExt = ".shp";
+            System.IO.FileInfo fi = new System.IO.FileInfo(filePath + "/" + fileNam + "-1" + fileExt);
             
             int i = 2;
             string fileNameFull = fileNam;
@@ -2642,12 +2662,12 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             // else there is no file within the path so return -1.
             if (fi.Exists)
             {
-                // The base name counts as taken, so numbering starts at 2: with "clip_result" and
-                // "clip_result_2" present, the loop stops at 3 and returns 3.
+                // When that name is taken, numbering starts at 2: with "clip_result-1" and
+                // "clip_result2" present, the loop stops at 3 and returns 3.
                 do
                 {
                     fileNameIterator = i;
-                    fileNameFull = fileNam + "_" + i++;
+                    fileNameFull = fileNam + i++;
                     fi = new System.IO.FileInfo(filePath + "/" + fileNameFull + fileExt);
                 } while (fi.Exists == true);
             }
@@ -2655,7 +2675,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                 return -1;
 
             // Callers append this number directly with no separator, so a return of 3 gives
-            // "clip_result3", and the -1 returned when the base name is free gives
+            // "clip_result3", and the -1 returned when that name is free gives
             // "clip_result-1".
             return fileNameIterator;
         }
