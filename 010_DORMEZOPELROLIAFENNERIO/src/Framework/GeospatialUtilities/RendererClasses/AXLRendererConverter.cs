@@ -199,6 +199,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities.RendererClasse
                         GetSimplePolygonSymbolRow( out simpleFillSymbol, ref symbolRow );
 
                         RendererUtility.ExcludeData(ref cbRenderer, lookupfield, otherValuesList, label, true  );
+                        ((IDataExclusion)cbRenderer).ExclusionSymbol = (ISymbol)simpleFillSymbol;
                     }
                 }
                 
@@ -312,8 +313,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities.RendererClasse
                             SetSimplePolygonSymbolRow( ref simpleFillSymbol, ref symbolRow );
                             axlRenderer.SIMPLEPOLYGONSYMBOL_EXACT.Rows.Add( symbolRow );
                             axlRenderer.SIMPLEPOLYGONSYMBOL_EXACT.Rows[o].SetParentRow(axlRenderer.EXACT[o] );
+                            o++;
                         }
-                        o++;
                     }
                     else
                     {
@@ -478,9 +479,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities.RendererClasse
                         break;
                     case "filltransparency":
                         if (Convert.ToDouble( symbolRow[i] ) == 1.0f) 
-                            simpleFillSymbol.Color.Transparency = 255; 
+                            fillColor.Transparency = 255; 
                         else 
-                            simpleFillSymbol.Color.Transparency = 0;
+                            fillColor.Transparency = 0;
                         break;
                     case "boundarywidth":
                         simpleFillSymbol.Outline.Width = Convert.ToDouble( symbolRow[i] );
