@@ -80,16 +80,14 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                         classCnt = (breakCount as double[]).Length;
                     }
 
-                    // This check overrides the one above, so the caller's classCnt is discarded:
-                    // the result is the smaller of the distinct value count and maxClassCnt. For
-                    // example, 12 distinct values with maxClassCnt 7 gives 7, and 4 distinct
-                    // values gives 4.
-                    if ((breakCount as double[]).Length < maxClassCnt)
+                    // This check caps the caller's classCnt at maxClassCnt, so the result is the
+                    // smallest of classCnt, the distinct value count and maxClassCnt. For
+                    // example, 12 distinct values with classCnt 9 and maxClassCnt 7 gives 7, and
+                    // 4 distinct values gives 4.
+                    if (classCnt > maxClassCnt)
                     {
-                        classCnt = (breakCount as double[]).Length;
-                    }
-                    else
                         classCnt = maxClassCnt;
+                    }
 
                     //Assign the breakCount amount to the renderer.
                     renderer.BreakCount = classCnt;
@@ -172,12 +170,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                         classCnt = (breakCount as double[]).Length;
                     }
 
-                    if ((breakCount as double[]).Length < maxClassCnt)
+                    if (classCnt > maxClassCnt)
                     {
-                        classCnt = (breakCount as double[]).Length;
-                    }
-                    else
                         classCnt = maxClassCnt;
+                    }
 
                     //Assign the breakCount amount to the renderer.
                     renderer.BreakCount = classCnt;
@@ -274,8 +270,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                         }
                         else
                         {
-                            // Values after the first are quoted and have their single quotes
-                            // doubled. For example, the items "A", "B" on column X give: X = A or
+                            // Values are quoted and have their single quotes
+                            // doubled. For example, the items "A", "B" on column X give: X = 'A' or
                             // X = 'B'.
                             dataExcl.ExclusionClause = dataExcl.ExclusionClause + " or " + column + " = '" + (item ?? string.Empty).Replace("'", "''") + "'";
                         }
@@ -286,7 +282,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                         if (item == "IS NULL" | item == "IS NOT NULL")
                             dataExcl.ExclusionClause = column + " " + item;
                         else
-                            dataExcl.ExclusionClause = column + " = " + item;
+                            dataExcl.ExclusionClause = column + " = '" + (item ?? string.Empty).Replace("'", "''") + "'";
 
                         // The first item replaces any existing clause rather than adding to it, so
                         // clauses from earlier calls do not build up.
