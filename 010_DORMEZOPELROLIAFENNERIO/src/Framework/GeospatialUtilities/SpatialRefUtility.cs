@@ -178,13 +178,13 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
         /// <returns>Returns true if the spatial references are the equal; false if they are not.</returns>
         public static bool CompareSpatialReferences(ISpatialReference spRef1, ISpatialReference spRef2)
         {
-            //The Equals method will return true if the param object is the same exact instance
-            //that is being referenced. The XY precision of both spatial references is then compared as well.
+            //The IsEqual method will return true if the param object describes the same coordinate system.
+            //The XY precision of both spatial references is then compared as well.
             bool cnt = true;
-            // Equals on an ArcObjects reference compares the coordinate system definitions. It is
+            // IsEqual on an ArcObjects reference compares the coordinate system definitions. It is
             // then required that the XY precision also matches, so two systems that are the same
             // but have a different resolution count as different. A null spRef1 throws.
-            if (!spRef1.Equals(spRef2))
+            if (!((ESRI.ArcGIS.esriSystem.IClone)spRef1).IsEqual((ESRI.ArcGIS.esriSystem.IClone)spRef2))
                 cnt = false;
             else
             {
@@ -338,32 +338,40 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 
                 //Copy features to the new feature class in a new projection.
                 IFeatureCursor inputFeatCursor = inputFeatLayer.Search(null, true);
-                IFeature inputFeat = inputFeatCursor.NextFeature();
-                while (inputFeat != null)
+                try
                 {
-                    IFeature outputFeat = outputLayer.FeatureClass.CreateFeature();
-                    // Fields are copied by position, which relies on the output class having the
-                    // same field order as the input.
-                    for (int i = 0; i != totalFields; i++)
+                    IFeature inputFeat = inputFeatCursor.NextFeature();
+                    while (inputFeat != null)
                     {
-                        IField field = outputFeat.Fields.get_Field(i);
-                        if (field.Editable)
+                        IFeature outputFeat = outputLayer.FeatureClass.CreateFeature();
+                        // Fields are copied by position, which relies on the output class having the
+                        // same field order as the input.
+                        for (int i = 0; i != totalFields; i++)
                         {
-                            object fieldVal = inputFeat.get_Value(i);
-                            if (fieldVal is IGeometry)
+                            IField field = outputFeat.Fields.get_Field(i);
+                            if (field.Editable)
                             {
-                                // A copy of the input shape is projected, so the input feature's
-                                // geometry is left unchanged.
-                                outputFeat.Shape = inputFeat.ShapeCopy;
-                                outputFeat.Shape.Project(outputSPRef);
+                                object fieldVal = inputFeat.get_Value(i);
+                                if (fieldVal is IGeometry)
+                                {
+                                    // A copy of the input shape is projected, so the input feature's
+                                    // geometry is left unchanged.
+                                    outputFeat.Shape = inputFeat.ShapeCopy;
+                                    outputFeat.Shape.Project(outputSPRef);
+                                }
+                                else
+                                    outputFeat.set_Value(i, fieldVal);
                             }
-                            else
-                                outputFeat.set_Value(i, fieldVal);
                         }
-                    }
 
-                    outputFeat.Store();
-                    inputFeat = inputFeatCursor.NextFeature();
+                        outputFeat.Store();
+                        inputFeat = inputFeatCursor.NextFeature();
+                    }
+                }
+                finally
+                {
+                    if (inputFeatCursor != null)
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(inputFeatCursor);
                 }
 
                 //Force the new projection.
