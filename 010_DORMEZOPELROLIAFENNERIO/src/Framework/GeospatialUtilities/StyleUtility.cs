@@ -98,6 +98,12 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 						{
 							// A null category returns the items of every category in this class
 							// and file.
+							if (enumStyleGalleryItem != null)
+							{
+								System.Runtime.InteropServices.Marshal.ReleaseComObject(enumStyleGalleryItem);
+								enumStyleGalleryItem = null;
+							}
+
 							enumStyleGalleryItem = styleGallery.get_Items(styleGalleryClass.Name, styleFilePath, null);
 
 							IStyleGalleryItem styleGalleryItem = enumStyleGalleryItem.Next();
@@ -178,7 +184,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 			{
 				try
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(this.styleGalleryS);
+					this.styleGalleryS = null;
 				}
 				catch (System.Runtime.InteropServices.COMException x)
 				{
@@ -211,15 +217,13 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 
 				while (categoryName != null)
 				{
-					System.Windows.Forms.MessageBox.Show(categoryName);
-
 					categoryName = enumBSTR.Next();
 				}
 
 				styleGalleryClass = this.styleGallery.get_Class(classIdx);
 
 				// A null file path searches the items of all open style files.
-				enumStyleGalleryItem = this.styleGallery.get_Items(this.styleGalleryClass.Name, null, null);
+				enumStyleGalleryItem = this.styleGallery.get_Items(this.styleGalleryClass.Name, styleFile, null);
 
 				styleGalleryItem = enumStyleGalleryItem.Next();
 
