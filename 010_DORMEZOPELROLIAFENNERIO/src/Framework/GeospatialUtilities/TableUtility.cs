@@ -277,13 +277,17 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 
                     row = updateCursor.NextRow();
                 }
-                // The cursor is only released on the success path. When an exception is thrown it
-                // is left for the COM finalizer.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(updateCursor);
+                // The cursor is released in the finally block on both the success and the
+                // exception paths.
             }
             catch (Exception e)
             {
                 throw new Exception("An error occurred adding data to a table column", e);
+            }
+            finally
+            {
+                if (updateCursor != null)
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(updateCursor);
             }
 
             return true; 
@@ -454,7 +458,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                     //ESRI COM objects don't support automatic conversion well (e.g. they throw
                     //"Type mismatch" errors when passing object to methods). Making this type
                     //check and explicit cast prevents these errors.
-                    if (attribute != (string)"" || attribute != null)
+                    if (attribute != null && !"".Equals(attribute))
                     {
                         if (attribute is IGeometry)
                             rowBuffer.set_Value(index, (attribute as IGeometry));
@@ -702,12 +706,12 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             if (table == null || columnName == null)
                 return;
             tblSort.Table = table;
-            // Both branches set ascending to true, so direction has no effect. Sort is never
+            // The direction flag selects ascending or descending order. Sort is never
             // called here, so no sorted output is produced.
             if (direction)
                 tblSort.set_Ascending(columnName, direction);
             else
-                tblSort.set_Ascending(columnName, true);
+                tblSort.set_Ascending(columnName, false);
         }
 
       /// <summary>
@@ -824,6 +828,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                      GeneralUtilities.GCComObject(set);
                      GeneralUtilities.GCComObject(cursor);
                   }
+                  else
+                     break;
 
                   // The count is read again after every pass, so rows added or removed by others
                   // during the loop change how many passes run.
