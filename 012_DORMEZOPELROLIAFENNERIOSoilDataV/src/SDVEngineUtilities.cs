@@ -358,7 +358,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine
 
 				//Read in the parameters from the parameter XML.
 				if (GetAttributeValue(DRRule, "primaryconcolname").Length > 0){
-					x = ParameterXML.SelectSingleNode(".//Parameter[@Name='" + DRRule["primaryconstraintlabel"].ToString().Replace("'", "&apos;") + "']");
+					x = ParameterXML.SelectSingleNode(".//Parameter[@Name=" + XPathLiteral(DRRule["primaryconstraintlabel"].ToString()) + "]");
 					if (x != null){
 						ap.PrimaryConstraint = x.Attributes["Value"].Value.Trim();
 						if (ap.PrimaryConstraint.Length == 0){
@@ -742,6 +742,17 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine
 			ds.AcceptChanges();
 
 			return(ds);
+		}
+
+		//Build an XPath string literal for a value that may contain quotes.
+		private static string XPathLiteral(string s){
+			if (s.IndexOf("'") < 0){
+				return("'" + s + "'");
+			}
+			if (s.IndexOf("\"") < 0){
+				return("\"" + s + "\"");
+			}
+			return("concat('" + s.Replace("'", "',\"'\",'") + "')");
 		}
 
 		//Build the SQL literal for a constraint value: numbers as they are, text quoted.
@@ -1222,7 +1233,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SDVEngine
 			//Add the components of each map unit for interpretations.
 			if (GetAttributeValue(DRRule, "attributetype").ToLower() == "interpretation"){
 				sb = new StringBuilder("");
-				sb.Append("select mukey, c.cokey, compname, comppct_r, interphr, interphrc, localphase from component c, cointerp i where mukey in (").Append(mukeys).Append(")");
+				sb.Append("select mukey, c.cokey, compname, comppct_r, interphr, interphrc, localphase from component c, cointerp i where ").Append(mukeys.Length > 0 ? "mukey in (" + mukeys + ")" : "1=1");
 				if (GetAttributeValue(DRRule, "fetchallcompsflag") != "1"){
 					sb.Append(" and comppct_r is not null");
 				}
