@@ -40,7 +40,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer
 
 					// Creates any missing parent folders so the StreamWriter opened in append mode
 					// by the logging methods can find the file.
-					if (!Directory.Exists(Path.GetDirectoryName(LogFilePath)))
+					if (Path.GetDirectoryName(LogFilePath) != null && Path.GetDirectoryName(LogFilePath).Length > 0 && !Directory.Exists(Path.GetDirectoryName(LogFilePath)))
 					{
 						Directory.CreateDirectory(Path.GetDirectoryName(LogFilePath));
 					}
