@@ -3129,7 +3129,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer
 
                     // Make sure previous choice is still in the list...
                     int i = CmbConstraintSecondary.Items.IndexOf(iTemp);
-                    CmbConstraintSecondary.SelectedIndex = (i > -1) ? i : 0;
+                    CmbConstraintSecondary.SelectedIndex = (i > -1) ? i : (CmbConstraintSecondary.Items.Count > 0 ? 0 : -1);
                 }
             }
             catch (Exception ex)
