@@ -432,15 +432,14 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 				if (orders != null)
 				{
 					ArrayList dup = new ArrayList();
-					// Despite the name, true means no duplicate was found; ordering runs only when
-					// every order index is unique, since a repeated index would overwrite one item
-					// and lose another.
-					bool errors = true;
+					// Ordering runs only when every order index is unique, since a repeated index
+					// would overwrite one item and lose another.
+					bool noDuplicates = true;
 					foreach (string o in orders)
 					{
 						if(dup.Contains(o))
 						{
-							errors = false;
+							noDuplicates = false;
 							break;
 						}
 						else
@@ -448,7 +447,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 					}
 					
 					// Now order the labels/values.
-					if (errors)
+					if (noDuplicates)
 						OrderValues();
 				}
 				
