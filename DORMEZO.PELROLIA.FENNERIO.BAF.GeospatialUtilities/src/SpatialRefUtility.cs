@@ -606,7 +606,6 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			catch(Exception)
 			{
 				throw;
-				
 			}
 		}
 

@@ -1173,7 +1173,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                     mapLayers = GetEnumLayer(map, layerType);                   
 
                     if (mapLayers == null)
-                        return ((int)-1);
+                        return -1;
 
                     mapLayer = mapLayers.Next();
                     while (mapLayer != null)
@@ -1205,7 +1205,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             }
 
             if (!layerFound)
-                return ((int)-1);
+                return -1;
 
             return index;
         }
@@ -1229,7 +1229,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 				{
 					mapLayers = GetEnumLayer(map, esriLayerProgID.UNKNOWN);
 					if (mapLayers == null)
-						return ((int)-1);
+						return -1;
 
 					mapLayer = mapLayers.Next();
 					while(mapLayer != null)
@@ -1263,7 +1263,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 			}
 
 			if (!layerFound)
-				return((int)-1);
+				return -1;
 
             return index;            
         }
@@ -1319,7 +1319,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             }
 
             if (!layerFound)
-                return((int)-1);
+                return -1;
 
             return index;
         }
@@ -1372,7 +1372,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             }
 
             if (!layerFound)
-                return((int)-1);
+                return -1;
 
             return index;
         }

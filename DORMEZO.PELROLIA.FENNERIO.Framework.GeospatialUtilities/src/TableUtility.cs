@@ -533,7 +533,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                     //ESRI COM objects don't support automatic conversion well (e.g. they throw
                     //"Type mismatch" errors when passing object to methods). Making this type
                     //check and explicit cast prevents these errors.
-                    if (attribute != (string)"" && attribute != null) 
+                    if (attribute != "" && attribute != null) 
                     {
                         if (attribute is IGeometry)
                             rowBuffer.set_Value(index, (attribute as IGeometry));
