@@ -323,20 +323,20 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                         cbRend.set_Symbol(d, fillSymb as ISymbol);
                         double cl = Convert.ToDouble(classList[d]);
                         cbRend.set_Break(d, cl);
-                        int li = sortClassesAsc ? d : classCount - 1 - d;
+                        int legendIdx = sortClassesAsc ? d : classCount - 1 - d;
 
                         // Without legend labels, each class is labelled "> lower AND <= upper"
                         // from the legend values of the same class.
                         if (legend.GetLabels == null)
                         {
-                            string classLabel = "> " + legend.GetLowerValues[li].ToString() + " AND <= "
-                                + legend.GetUpperValues[li].ToString();
+                            string classLabel = "> " + legend.GetLowerValues[legendIdx].ToString() + " AND <= "
+                                + legend.GetUpperValues[legendIdx].ToString();
 
                             cbRend.set_Label(d, classLabel);
                         }
                         else
                         {
-                            cbRend.set_Label(d, legend.GetLabels[li].ToString());
+                            cbRend.set_Label(d, legend.GetLabels[legendIdx].ToString());
                         }
                     }
                 }

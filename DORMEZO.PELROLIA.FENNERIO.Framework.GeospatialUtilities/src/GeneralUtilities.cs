@@ -334,16 +334,16 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                             fillSymbol.Color = enumColors.Next();
                             classBreaksRenderer.set_Symbol(k, fillSymbol as ISymbol);
                             double u = System.Convert.ToDouble(uppers[k]);
-                            int m = (min > max) ? count - 1 - k : k;
+                            int legendIdx = (min > max) ? count - 1 - k : k;
                             classBreaksRenderer.set_Break(k, u);
                             if (legend.GetLabels == null)
                             {
-                                defName = "> " + legend.GetLowerValues[m].ToString() + " AND <= " + legend.GetUpperValues[m].ToString();
+                                defName = "> " + legend.GetLowerValues[legendIdx].ToString() + " AND <= " + legend.GetUpperValues[legendIdx].ToString();
                                 classBreaksRenderer.set_Label(k, defName);
                             }
                             else
                             {
-                                classBreaksRenderer.set_Label(k, legend.GetLabels[m].ToString());
+                                classBreaksRenderer.set_Label(k, legend.GetLabels[legendIdx].ToString());
                             }
                         }
                     }
