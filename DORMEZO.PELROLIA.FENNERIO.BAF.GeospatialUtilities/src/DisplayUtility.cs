@@ -106,7 +106,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 					}//end while
 
 					// Complete any remaining fill in possible colors with black...
-					for (; presetIdx != 13; presetIdx++)
+					for (; presetIdx < 13; presetIdx++)
 					{
 						IRgbColor color				= new RgbColorClass();
 						color.Red = 0;

@@ -76,15 +76,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                 
                 // Create Class Breaks
                 int bestClassCount = ((double[])cnts).Length;
-                // The incoming classCnt is always replaced: by the number of distinct values when
-                // that is below maxClassCnt, otherwise by maxClassCnt. Example: 7 distinct values
-                // with maximum 5 give 5, and 3 distinct values give 3.
+                // The incoming classCnt is capped by the number of distinct values and by
+                // maxClassCnt. Example: 7 distinct values with classCnt 6 and maximum 5 give 5,
+                // and 3 distinct values give 3.
                 if (bestClassCount < classCnt) classCnt = ((double[])cnts).Length;
-                if (bestClassCount < maxClassCnt)
-                {
-                    classCnt = ((double[])cnts).Length;
-                }
-                else
+                if (classCnt > maxClassCnt)
                 {
                     classCnt = maxClassCnt;
                 }
@@ -160,11 +156,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                 // Create Class Breaks
                 int bestClassCount = ((double[])cnts).Length;
                 if (bestClassCount < classCnt) classCnt = ((double[])cnts).Length;
-                if (bestClassCount < maxClassCnt)
-                {
-                    classCnt = ((double[])cnts).Length;
-                }
-                else
+                if (classCnt > maxClassCnt)
                 {
                     classCnt = maxClassCnt;
                 }

@@ -109,8 +109,12 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 						// Identify the correct class...that we want to search.
 						if (styleGalleryClass.Name == className)
 						{
-							// Each new enumerator replaces the last one, and only the final one is
-							// released in finally.
+							// The enumerator of the previous file is released before it is replaced;
+							// the final one is released in finally.
+							if (styleGalleryItems != null && styleGalleryItems.GetType().IsCOMObject)
+							{
+								Marshal.ReleaseComObject(styleGalleryItems);
+							}//end if
 							styleGalleryItems = styleGallery.get_Items(styleGalleryClass.Name, styleSourceFile, null);
 
 							// ...search the class...
@@ -196,8 +200,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 		/// <returns>True if successful.</returns>
 		public bool SetStyleGalleryItem(object styleObject, int classIdx, string itemNam)
 		{
-			// This releases a cast of the shared gallery, which may be the same COM wrapper as
-			// styleGallery and then leaves the instance unusable.
+			// The cast of the shared gallery is the same COM wrapper as styleGallery, so it is
+			// dropped, not released, and the instance stays usable.
 			styleGalleryS = this.styleGallery as IStyleGalleryStorage;
 			try
 			{
@@ -211,15 +215,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			}//end catch
 			finally
 			{
-				try
-				{
-					// Release the COM object
-					if (styleGalleryS.GetType().IsCOMObject) Marshal.ReleaseComObject(styleGalleryS);
-				}//end try
-				catch(COMException e)
-				{
-					throw new COMException("An error occurred releasing a COM object.", e);
-				}//end catch
+				styleGalleryS = null;
 			}//end finally
 
 			// true is returned even when styleObject is not an IColorRamp, since AddStyle then
@@ -251,7 +247,6 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 				string nowFile = enumBStr.Next();
 				while (nowFile != null)
 				{
-					System.Windows.Forms.MessageBox.Show(nowFile);
 					nowFile = enumBStr.Next();
 				}
 
@@ -259,7 +254,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 
 				// Assign the items within the gallery file - however, exclude any
 				// other styles that match the name.
-				styleGalleryItems = styleGallery.get_Items(styleGalleryClass.Name, null, null);
+				styleGalleryItems = styleGallery.get_Items(styleGalleryClass.Name, styleFile, null);
 
 				styleGalleryItem = styleGalleryItems.Next();
 				while (styleGalleryItem != null)

@@ -560,8 +560,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                 if (table != null)
                 {
                     int recCnt = table.RowCount(query);
-                    // The count is read again after each batch, so the loop ends only when no rows
-                    // match the query.
+                    // The count is read again after each batch, so the loop ends when no rows match
+                    // the query, or when a pass finds none to delete.
                     while (recCnt != 0)
                     {
                         // A new search is run on each pass because the rows from the previous pass
@@ -578,6 +578,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
                             row = searchCursor.NextRow();
                         }
                         if (rowSet.Count > 0) { rowEdit.DeleteSet(rowSet); GeneralUtilities.GCComObject(rowSet); GeneralUtilities.GCComObject(searchCursor); }
+                        else break;
                         recCnt = table.RowCount(query);
                     }
                 }
