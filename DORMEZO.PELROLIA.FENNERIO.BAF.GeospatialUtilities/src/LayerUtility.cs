@@ -350,9 +350,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 			// block.
 			string layer = featureClass.AliasName;
 			try {
-                // Selection is taken from the feature class cast to IFeatureSelection. If that
-                // cast fails, the SelectFeatures call throws inside the try and is wrapped.
-                featSel = featureClass as IFeatureSelection;
+                // The feature class is wrapped in a feature layer, which provides
+                // IFeatureSelection for the selection below.
+                IFeatureLayer featLayer = new FeatureLayerClass();
+                featLayer.FeatureClass = featureClass;
+                featSel = featLayer as IFeatureSelection;
 				IQueryFilter queryFilter = new QueryFilterClass();
 				if (whereClause == null) {
 					queryFilter = null;
@@ -642,6 +644,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 						// A layer must match one listed source type and the geometry type to be
 						// read. An empty type list reads no layer.
 						foreach (string dataType in dataSourceTypes) {
+							if (fLayer == null) {
+								break;
+							}
 							esriGeometryType lyrGeomType = fLayer.FeatureClass.ShapeType;
 
 							if ( (fLayer.DataSourceType == dataType) & 
@@ -691,9 +696,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 								System.Runtime.InteropServices.Marshal.ReleaseComObject(cursor);
 							}
 						}
-						// Layers that are not feature layers become null here, which ends the walk
-						// early.
-						layer = enumLayer.Next() as IFeatureLayer;
+						// Layers that are not feature layers are passed over and the walk goes on.
+						layer = enumLayer.Next();
 					}
 				}
 			}
@@ -811,7 +815,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 				if (map != null) {
 					// Build a collection of layers (available) and set off a query
 					// of whethter the layer contains a selectset.
-					enumLayer = GetEnumLayer(map, esriLayerProgID.IGroupLayer);
+					enumLayer = GetEnumLayer(map, esriLayerProgID.UNKNOWN);
 					// A new group layer is always returned, even when no selection is found. Its
 					// name is set only when something is grouped.
 					groupLayer = new GroupLayerClass();
@@ -822,7 +826,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 						// on the interop class name.
 						if (layer.ToString().ToString() != "ESRI.ArcGIS.Carto.GroupLayerClass") {
 							IFeatureLayer fLayer = layer as IFeatureLayer;
-							if (fLayer.FeatureClass.ShapeType == geomTypeToGroup) {
+							if (fLayer != null && fLayer.FeatureClass.ShapeType == geomTypeToGroup) {
 								IFeatureSelection featureSelection = fLayer as IFeatureSelection;
 								if (featureSelection.SelectionSet.Count > 0) {
 									selectionFound = true;
@@ -1033,6 +1037,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 			try {
 				if ( (map != null) & (layer != null) ) {
 					enumLayer = GetEnumLayer(map, esriLayerProgID.UNKNOWN);
+					if (enumLayer == null) {
+						return -1;
+					}
 
 					currentLayer = enumLayer.Next();
 					while (currentLayer != null) {
@@ -1464,6 +1471,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 					GeneralUtilities.GCComObject((object)searchRow);
 					searchRow = searchCursor.NextRow();
 				}
+				insertCursor.Flush();
 			}
 			finally {
 				// Release all cursors.
@@ -1609,8 +1617,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
             // Defaults.
             string name = "clip_result";
             if (outputName == null) {
-                // When no name is given, the output is named from GetUniqFileID. That check looks
-                // for a file with no extension at outputPath.
+                // When no name is given, the output is named from GetUniqFileID, which looks for
+                // shapefiles at outputPath.
                 outputName = name + GetUniqFileID(name, outputPath, null);
             }
 
@@ -2190,6 +2198,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 				throw new Exception("Data is not of correct data type.");
 			}
 
+			try {
 			// The cursor is non-recycling, which is needed because each feature is modified and
 			// stored while iterating.
 			featCur = featLayer.Search(null, false);
@@ -2232,6 +2241,12 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 					throw new Exception("Geometry not correct type for this operation.");
 				}
 				feature = featCur.NextFeature();
+			}
+			}
+			finally {
+				if (featCur != null) {
+					Marshal.ReleaseComObject(featCur);
+				}
 			}
 		}
 
@@ -2347,9 +2362,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 					areas[idx] = areaFound; // shape area
 					row = cursor.NextRow();
 				}
-				if (cursor != null) {
-					Marshal.ReleaseComObject(cursor);
-				}
+			}
+			if (cursor != null) {
+				Marshal.ReleaseComObject(cursor);
 			}
 		}
 
@@ -2375,27 +2390,28 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 		/// <param name="fileExt"></param>
 		/// <returns></returns>
 		private int GetUniqFileID(string fileNam, string filePath, string fileExt) {
-			// The path is built with a forward slash and fileExt is appended directly, so a null
-			// extension adds nothing. For example, "out" + "clip_result" + null checks
-			// out/clip_result.
-			FileInfo fileInfo = new FileInfo(filePath + "/" + fileNam + fileExt);
+			// A null extension stands for the shapefile extension. The first probe is the name a
+			// -1 return produces, since callers append the returned number directly.
+			if (fileExt == null)
+				fileExt = ".shp";
+			FileInfo fileInfo = new FileInfo(filePath + "/" + fileNam + "-1" + fileExt);
 			string uniqFileName = fileNam;
 			
-			// Numbering starts at 2, so the first free name after an existing base is base_2. The
-			// value returned is the suffix number, without the underscore.
+			// When that name is taken, numbering starts at 2, and the value returned is the
+			// number the caller appends.
 			int cnt = 2;
 			int uniqID = -1;
 			if (fileInfo.Exists == true) {
 				do {
 					uniqID = cnt;
-					uniqFileName = fileNam + "_" + cnt++;
+					uniqFileName = fileNam + cnt++;
 					fileInfo = new FileInfo(filePath + "/" + uniqFileName + fileExt);
 				}
 				while (fileInfo.Exists == true);
 			}
 			else {
-				// -1 means the base name itself is free. Callers in this class still append this
-				// value to the base name, so "clip_result" becomes "clip_result-1".
+				// -1 means that name is free: callers append it, so "clip_result" becomes
+				// "clip_result-1".
 				return -1;
 			}
 			return uniqID;
