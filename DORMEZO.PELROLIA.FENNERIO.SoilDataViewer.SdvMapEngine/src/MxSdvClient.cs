@@ -452,13 +452,13 @@ namespace DORMEZO.PELROLIA.FENNERIO.SoilDataViewer.SdvMapEngine
                                             cbUIProperties.ShowClassGaps = true;
 
                                             // The first class starts at the renderer minimum, and
-                                            // each later class starts at the break value at its
-                                            // own index.
+                                            // each later class starts at the break of the class
+                                            // before it.
                                             for (int brk = 0; brk != cbRenderer.BreakCount; brk++) {
                                                 if (brk == 0) {
                                                     cbUIProperties.set_LowBreak(brk, cbRenderer.MinimumBreak);
                                                 } else {
-                                                    cbUIProperties.set_LowBreak(brk, cbRenderer.get_Break(brk));
+                                                    cbUIProperties.set_LowBreak(brk, cbRenderer.get_Break(brk - 1));
                                                 }
                                             }
 

@@ -126,6 +126,7 @@ public class AddInTests
 				IClassBreaksRenderer breaks = (IClassBreaksRenderer)((IGeoFeatureLayer)map.get_Layer(0)).Renderer;
 				Assert.Equal(1.2, breaks.MinimumBreak, 1);
 				Assert.Equal(6.2, breaks.get_Break(breaks.BreakCount - 1), 1);
+				Assert.Equal(breaks.get_Break(0), ((IClassBreaksUIProperties)breaks).get_LowBreak(1));
 
 				Ui.Call(viewer, "BtnGISClearThemes_Click");
 				Assert.Equal(new[] { "soilmu_a" }, Enumerable.Range(0, map.LayerCount).Select(i => map.get_Layer(i).Name));
