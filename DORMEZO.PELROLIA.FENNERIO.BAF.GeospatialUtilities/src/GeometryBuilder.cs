@@ -287,16 +287,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			double inputPoint = Double.MinValue;
 			double totalConvTime = 0;
 			double convPoint ;
-			string tempPad;
 			for (int i =0; i < coordinates.Length; i++)
 			{
 				inputPoint = (double)coordinates[i];
 				convPoint = uniConvert.ConvertUnits(inputPoint,fromUnits,toUnits);
-				tempPad = ((totalConvTime/2)).ToString();
-				int index = tempPad.IndexOf(".");
-				if (index == -1)
-					convPoint = convPoint - convPoint - convPoint; 					
-				
 				coordinates.SetValue((double)convPoint,Convert.ToInt32(totalConvTime++));
 			}
 		}

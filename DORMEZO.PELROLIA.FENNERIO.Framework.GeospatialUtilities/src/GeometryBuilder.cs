@@ -244,10 +244,6 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 				double xOry = coordinate;
 				double convertedUnit = unitConvert.ConvertUnits(xOry, fromUnits, toUnits);
 
-				string tmpStr = (n / 2).ToString();
-				if(tmpStr.IndexOf(".") == -1)
-					convertedUnit = (convertedUnit - convertedUnit) - convertedUnit;
-
 				coordinates.SetValue(convertedUnit, Convert.ToInt32(n++));
 			}
 		}
