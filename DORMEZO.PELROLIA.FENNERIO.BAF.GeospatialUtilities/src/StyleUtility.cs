@@ -26,19 +26,6 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 		}//end StyleUtility constructor
 
 		/// <summary>
-		/// Destroy the instance when out of scope.		
-		/// </summary>
-		~StyleUtility()
-		{
-			if (styleGallery != null && styleGallery.GetType().IsCOMObject)
-			{
-				// The finalizer releases the gallery passed in by the caller, so that caller's
-				// reference becomes unusable after this object is collected.
-				Marshal.ReleaseComObject(styleGallery);
-			}//end if
-		}//end ~StyleUtility destroy method
-
-		/// <summary>
 		/// Used to normalize fill style codes across ArcGIS 8.1-9.2. The first input
 		/// parameter may be one of four types: 0 (old), 1 (old), preset 8.1+ or preset 8.3+.
 		/// </summary>
@@ -153,7 +140,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 		/// Adds an item to the style galley.
 		/// </summary>
 		/// <param name="ramp">Color ramp to be added.</param>
-		private void AddStyle(IColorRamp ramp)
+		/// <param name="itemNam">Name of the new item.</param>
+		private void AddStyle(IColorRamp ramp, string itemNam)
 		{
 			IStyleGalleryItem styleGalleryItem = new StyleGalleryItemClass();
 			
@@ -165,8 +153,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 				if(ramp != null)
 				{
 					styleGalleryItem.Item = ramp;
-					styleGalleryItem.Name = ramp.Name;
-					// ramp.Name is used as the item name; a ramp with no name is still added.
+					styleGalleryItem.Name = itemNam;
 					styleGallery.AddItem(styleGalleryItem);
 				}//end if
 			}//end try
@@ -207,7 +194,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			{
 				// Might expand this to more than just IColorRamps at some point...so
 				// I've left the parameter as an object
-				AddStyle(styleObject as IColorRamp);
+				AddStyle(styleObject as IColorRamp, itemNam);
 			}//end try
 			catch (Exception e)
 			{

@@ -18,16 +18,6 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 		}
 
 		/// <summary>
-		/// The finalizer releases the gallery wrapper that was passed to the constructor, so other
-		/// holders of that same wrapper cannot use it after this instance is collected.
-		/// </summary>
-		~StyleUtility()
-		{
-			if (styleGallery != null)
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(styleGallery); /* Release the COM object */
-		}
-
-		/// <summary>
 		/// Codes 0 to 7 each map to one pattern. Any other code falls through to esriSFSNull, the
 		/// same result as code 1.
 		/// </summary>
@@ -131,9 +121,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 		}
 
 		/// <summary>
-		/// A null ramp adds nothing. The new gallery item takes its name from the ramp.
+		/// A null ramp adds nothing. The new gallery item takes the name given.
 		/// </summary>
-		private void AddStyle(IColorRamp ramp)
+		private void AddStyle(IColorRamp ramp, string itemNam)
 		{
 			IStyleGalleryItem styleGalleryItem = new ESRI.ArcGIS.Framework.StyleGalleryItemClass();
 
@@ -142,7 +132,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 				if (ramp != null)
 				{
 					styleGalleryItem.Item = ramp;
-					styleGalleryItem.Name = ramp.Name;
+					styleGalleryItem.Name = itemNam;
 
 					this.styleGallery.AddItem(styleGalleryItem);
 				}
@@ -174,7 +164,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
 
 			try
 			{
-				this.AddStyle(styleObject as IColorRamp);
+				this.AddStyle(styleObject as IColorRamp, itemNam);
 			}
 			catch (System.Exception e)
 			{
