@@ -284,8 +284,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities.RendererClasses
             {
                 IUniqueValueRenderer uvRenderer = renderer as IUniqueValueRenderer;
                 int cnt = uvRenderer.ValueCount;
-                // Counts values that opened a class, the other class included, and serves as the
-                // EXACT row and symbol row index.
+                // Counts values that opened an ordinary class, and serves as the EXACT row and
+                // symbol row index.
                 int cntNotUnclass = 0;
                 axlRenderer.VALUEMAPRENDERER.AddVALUEMAPRENDERERRow(uvRenderer.get_Field(0));
                 for (int i = 0; i != cnt; i++)
@@ -315,8 +315,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities.RendererClasses
                             SetSimplePolygonSymbolRow(ref simpleFillSymbol, ref symbolRow);
                             axlRenderer.SIMPLEPOLYGONSYMBOL_EXACT.Rows.Add(symbolRow);
                             axlRenderer.SIMPLEPOLYGONSYMBOL_EXACT.Rows[cntNotUnclass].SetParentRow(axlRenderer.EXACT[cntNotUnclass]);
+                            cntNotUnclass++;
                         }
-                        cntNotUnclass++;
                     }
                     else    // Found more items to be added to the previous class.
                     {
@@ -346,9 +346,13 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities.RendererClasses
             localString = localString.Replace("SIMPLEPOLYGONSYMBOL_SR", "SIMPLEPOLYGONSYMBOL");
             string oldAttribute = "MAPUNITRATINGSTRING";
             string newAttribute = attributeHeader + oldAttribute;
-            // Every occurrence of MAPUNITRATINGSTRING is prefixed; for example, header "H." turns
-            // it into "H.MAPUNITRATINGSTRING".
-            localString = localString.Replace(oldAttribute, newAttribute);
+            // MAPUNITRATINGSTRING is prefixed only when it appears as a quoted bare field name, as
+            // below; for example, header "H." turns it into "H.MAPUNITRATINGSTRING", and a field
+            // that already reads so is not prefixed again.
+            if(localString.IndexOf("\"MAPUNITRATINGSTRING\"") > 1)
+            {
+                localString = localString.Replace(oldAttribute, newAttribute);
+            }
             // The quoted form matches only a bare field name inside an attribute value. A
             // class-breaks field, already prefixed earlier, reads "H.MAPUNITRATINGNUMERIC" and is
             // not prefixed again. IndexOf > 1 also skips a match at index 0 or 1.
@@ -469,11 +473,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities.RendererClasses
                         // Only exactly 1.0 sets 255; any other value, such as 0.5, sets 0.
                         if (filltran == 1.0)
                         {
-                            simpleFillSymbol.Color.Transparency = (byte)255.0;
+                            simpleFillColor.Transparency = (byte)255.0;
                         }
                         else
                         {
-                            simpleFillSymbol.Color.Transparency = (byte)0;
+                            simpleFillColor.Transparency = (byte)0;
                         }
                         break;
                     case "boundarywidth":
@@ -490,11 +494,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities.RendererClasses
                         var boundtran = Convert.ToDouble(symbolRow[idx]);
                         if (boundtran == 1.0)
                         {
-                            simpleFillSymbol.Outline.Color.Transparency = (byte)255.0;
+                            simpleOutlineColor.Transparency = (byte)255.0;
                         }
                         else
                         {
-                            simpleFillSymbol.Outline.Color.Transparency = (byte)0;
+                            simpleOutlineColor.Transparency = (byte)0;
                         }
                         break;
                     case "boundary":

@@ -355,9 +355,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities.RendererClasse
 
             string oldStr = "MAPUNITRATINGSTRING";
             string newStr = attributeHeader + oldStr;
-            // Plain text replacement over the whole XML: every occurrence of MAPUNITRATINGSTRING,
-            // wherever it appears, gets the attributeHeader prefix.
-            xmlString = xmlString.Replace( oldStr, newStr );
+            // As for the numeric field below, the string field is prefixed only when it appears
+            // as a quoted value, so a field that already carries the prefix keeps it once.
+            if (xmlString.IndexOf( "\"MAPUNITRATINGSTRING\"" ) > 1)
+                xmlString = xmlString.Replace( oldStr, newStr );
 
             // The numeric field is prefixed only when it appears as a quoted value found past the
             // first two characters of the string.
@@ -497,9 +498,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities.RendererClasse
                         break;
                     case "boundarytransparency":
                         if (Convert.ToDouble( symbolRow[i] ) == 1.0f) 
-                            simpleFillSymbol.Outline.Color.Transparency = 255; 
+                            boundaryColor.Transparency = 255; 
                         else 
-                            simpleFillSymbol.Outline.Color.Transparency = 0;
+                            boundaryColor.Transparency = 0;
                         break;
                     case "boundary":
                         // Writes into the input row, which belongs to the caller's DataSet,
