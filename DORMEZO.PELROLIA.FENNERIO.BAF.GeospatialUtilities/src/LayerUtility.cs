@@ -141,12 +141,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
                         ++n;
                     }
 
-                    // A source row with a null geometry is inserted keeping the geometry from the
-                    // previous row, because the buffer is not cleared.
-                    if (srcGeomValue is IGeometry) {
-                        rowBuffer.set_Value(geomColumnDesIdx, 
-                            srcGeomValue as IGeometry);
-                    }
+                    // The geometry is written on every row, null for a source row without one,
+                    // because the buffer is reused between rows.
+                    rowBuffer.set_Value(geomColumnDesIdx, 
+                        srcGeomValue as IGeometry);
 
                     diskBasedCur.InsertRow(rowBuffer);
 
@@ -187,10 +185,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 						IGroupLayer grpLayer = layerFound as IGroupLayer;
 						if (grpLayer == null) {
 							IFeatureLayer fLayer = layerFound as IFeatureLayer;
-							// A layer that is not a feature layer makes fLayer null, so
-							// FeatureClass throws here. The COMException catch does not cover
-							// that.
-							IFeatureClass features = fLayer.FeatureClass;
+							// A layer that is not a feature layer has no feature class.
+							IFeatureClass features = fLayer != null ? fLayer.FeatureClass : null;
 							int colIdx = -1;
 							if (features != null) {
 								colIdx = features.FindField(columnNamePresent);
@@ -1474,12 +1470,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 				insertCursor.Flush();
 			}
 			finally {
-				// Release all cursors.
+				// Release all cursors. The output table is the caller's outputLayer cast to
+				// ITable, so it is left to the caller.
 				GeneralUtilities.GCComObject((object)searchCursor);
 				GeneralUtilities.GCComObject(insertCursor);
-				// The output table is released along with the cursors. It is the caller's
-				// outputLayer cast to ITable, so the caller shares that COM object.
-				GeneralUtilities.GCComObject(table);
 			}
 			return countOfClipFeatures;
 		}
@@ -1697,7 +1691,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
             // Defaults.
             string name = "clip_result";
             if (outputName == null) {
-                // As in ClipLayer, the default name comes from GetUniqFileID with no extension.
+                // As in ClipLayer, the default name comes from GetUniqFileID, which looks for
+                // shapefiles at outputPath.
                 outputName = name + GetUniqFileID(name, outputPath, null);
             }
 
@@ -1708,7 +1703,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
                     outputWorkspaceName.WorkspaceFactoryProgID = @"esriDataSourcesGDB.SdeWorkspaceFactory";
                 }
                 else {
-                    outputWorkspaceName.WorkspaceFactoryProgID = @"esriCore.ShapeFileWorkspaceFactory.1";
+                    outputWorkspaceName.WorkspaceFactoryProgID = @"esriDataSourcesFile.ShapefileWorkspaceFactory";
                 }
                 outputWorkspaceName.PathName = outputPath;
             }
@@ -1718,10 +1713,12 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
                 featClassName.FeatureType = esriFeatureType.esriFTSimple;
                 featClassName.ShapeType = srcFeatLayer.FeatureClass.ShapeType;
                 featClassName.ShapeFieldName = srcFeatLayer.FeatureClass.ShapeFieldName;
+                dataSetName = featClassName as IDatasetName;
             }
 
-            // If the output is not SDE, name the output and assign its workspace.
-            if (sde == false) {
+            // If the output is not SDE, or its feature class name was made here, name the output
+            // and assign its workspace.
+            if (sde == false | dataSetName != null) {
                 dataSetName = featClassName as IDatasetName;
                 dataSetName.Name = outputName;
                 dataSetName.WorkspaceName = outputWorkspaceName;
@@ -2012,10 +2009,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 				
 				// Write search results in the same spatial reference as its feature class.
 				inputSR = SpatialRefUtility.GetSpatialReference(queryLayer);
-				// The selector geometry is given the layer's spatial reference rather than
-				// projected. Its coordinates must already be in that system, or the search
-				// compares mismatched coordinates. The caller's geometry is changed.
-				selectorGeometry.SpatialReference = inputSR;
+				// The selector geometry is projected into the layer's spatial reference. The
+				// caller's geometry is changed, and ClipLayer overlays it in that system.
+				selectorGeometry.Project(inputSR);
 
 				spatialFilter.GeometryField = queryLayerShapeColumn; // Apply search against the geometry column.
 				spatialFilter.Geometry = selectorGeometry;
@@ -2324,10 +2320,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities {
 		public static void CalcAcreageAndArea(ILayer layer, 
 			out double[] acres, out double[] areas, ISpatialReference spRef, string whereClause) {
 			
-			// The third argument is passed as oneFeature, so the selection may stop after the
-			// first match. The arrays below are sized from whatever count the selection ends up
-			// with.
-			IFeatureSelection featSelection = SelectFeatures(layer, whereClause, true);
+			// The third argument is passed as oneFeature, so false selects every match. The
+			// arrays below are sized from the selection's count.
+			IFeatureSelection featSelection = SelectFeatures(layer, whereClause, false);
 			ICursor cursor = null;
 			
 			// The cursor is recycling, so each row object is reused by the next NextRow call.

@@ -155,13 +155,10 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                         colIteration++;
                     } // end foreach
 
-                    // A shape that is not an IGeometry (for example DBNull) leaves the buffer's
-                    // shape from the previous row in place.
-                    if (geomObj is IGeometry) 
-                    {
-                        // true | IPoint, IPolygon, IGeometry, IEnvelope2, IPolycurve
-                        rowBuff.set_Value(insertShapeFieldIndex, geomObj as IGeometry);
-                    }
+                    // The shape is written on every row, null for a shape that is not an
+                    // IGeometry (for example DBNull), because the buffer is reused between rows.
+                    // true | IPoint, IPolygon, IGeometry, IEnvelope2, IPolycurve
+                    rowBuff.set_Value(insertShapeFieldIndex, geomObj as IGeometry);
                     insert.InsertRow(rowBuff);                                         
 
                     // release the current row and get the next one
@@ -209,11 +206,11 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                         // skip group layers.
                         if (groupLayer == null)
                         {
-                            // Every non-group layer is treated as a feature layer here.
                             IFeatureLayer currFeatLayer = (layerSelFeats as IFeatureLayer);
 
-                            // feature class object of current feature layer.
-                            IFeatureClass currFeatClass = currFeatLayer.FeatureClass;
+                            // feature class object of current feature layer; none for a layer
+                            // that is not a feature layer.
+                            IFeatureClass currFeatClass = currFeatLayer != null ? currFeatLayer.FeatureClass : null;
 
                             int columnIndex = -1;
                             if (currFeatClass != null)
@@ -1745,7 +1742,6 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                 // Close clipping cursors: always close cursors in finally block.
                 GeneralUtilities.GCComObject(inCursor);
                 GeneralUtilities.GCComObject(insert);
-                GeneralUtilities.GCComObject(outTable);
             }
             
             return cnt;
@@ -1994,7 +1990,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                 if (sde)
                     outputWorkspaceName.WorkspaceFactoryProgID = "esriDataSourcesGDB.SdeWorkspaceFactory";
                 else
-                    outputWorkspaceName.WorkspaceFactoryProgID = "esriCore.ShapeFileWorkspaceFactory.1";
+                    outputWorkspaceName.WorkspaceFactoryProgID = "esriDataSourcesFile.ShapefileWorkspaceFactory";
 
                 outputWorkspaceName.PathName = outputPath;
             }
@@ -2005,10 +2001,12 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
                 featClassName.FeatureType = esriFeatureType.esriFTSimple;
                 featClassName.ShapeType = inputFeatLayer.FeatureClass.ShapeType;
                 featClassName.ShapeFieldName = inputFeatLayer.FeatureClass.ShapeFieldName;                
+                datasetName = featClassName as IDatasetName;
             }
 
-            // Only when not SDE are the name and workspace set on the feature class name.
-            if (!sde)
+            // The name and workspace are set on the feature class name when not SDE, or when it
+            // was made here.
+            if (!sde || datasetName != null)
             {
                 datasetName = featClassName as IDatasetName;
                 datasetName.Name = outputName;
@@ -2267,9 +2265,9 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             try
             {                
                 queryLayerSpatialReference = SpatialRefUtility.GetSpatialReference(queryLayer);
-                // The selector geometry is given the layer's spatial reference in place, which
-                // changes the caller's object.
-                selectorGeometry.SpatialReference = queryLayerSpatialReference;
+                // The selector geometry is projected into the layer's spatial reference in place,
+                // which changes the caller's object.
+                selectorGeometry.Project(queryLayerSpatialReference);
 
                 SFilter.GeometryField = shapeFieldName;
                 SFilter.Geometry = selectorGeometry;
@@ -2588,8 +2586,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             out double[] acres, out double[] areas, ISpatialReference spRef,
             string whereClause)
         {
-            // The selection is limited to one feature, so both arrays end up with length 0 or 1.
-            IFeatureSelection featSel = SelectFeatures(layer, whereClause, true);
+            // Every feature that matches is selected, and both arrays take the selection's count.
+            IFeatureSelection featSel = SelectFeatures(layer, whereClause, false);
 
             ICursor cursor = null;
             // Returns a cursor to the set of selected records. 

@@ -442,7 +442,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
         public void ProjectAreaCoordinates(ref double[] coordinates, int csTypeCoordinatesAreIn, bool inCSTypeIsGCS, int csTypeOutCoordinatesNeed, bool outCSTypeIsGCS)
         {
             // The length is expected to be even, as x, y pairs. An odd length makes the write-back
-            // below index past the end, and that error is then swallowed.
+            // below index past the end, and that error is passed on to the caller.
             if (coordinates.Length < 3) throw new System.ApplicationException("The argument array 'coordinates' does not contain the correct number of values.");
 
             //Determine the original SR
@@ -492,7 +492,7 @@ namespace DORMEZO.PELROLIA.FENNERIO.Framework.GeospatialUtilities
             }
             catch (Exception)
             {
-                //Oh well...
+                throw;
             }
         }
 
