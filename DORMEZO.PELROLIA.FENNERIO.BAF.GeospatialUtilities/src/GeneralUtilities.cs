@@ -723,8 +723,18 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
             {
                 if (mapRef != null)
                 {
-                    featLayer.Visible = true;
-                    mapRef.AddLayer(featLayer);
+                    if (featLayer != null)
+                    {
+                        featLayer.Visible = true;
+                        mapRef.AddLayer(featLayer);
+                    }
+                    else
+                    {
+                        // A table that is not a feature layer is added as a standalone table.
+                        IStandaloneTable standaloneTable = new StandaloneTableClass();
+                        standaloneTable.Table = newMapLayer as ITable;
+                        (mapRef as IStandaloneTableCollection).AddStandaloneTable(standaloneTable);
+                    }
                 }
                 else
                 {

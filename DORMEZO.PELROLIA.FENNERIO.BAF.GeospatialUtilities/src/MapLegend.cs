@@ -147,8 +147,8 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 			set{ if (value >= 0 && value <= 255) {lBlue = value;} else{throw new ArgumentOutOfRangeException("Lower Blue",value,"The lower blue must be assigned a value between 0 and 255.");}}
 		}
 		/// <summary>
-		/// For ramp counts above one, holds red values, then green, then blue, appended once per
-		/// ramp.
+		/// For ramp counts above one, holds the red values of the ramps, then the green, then the
+		/// blue.
 		/// </summary>
 		public ArrayList LowerRamps
 		{
@@ -485,17 +485,13 @@ namespace DORMEZO.PELROLIA.FENNERIO.BAF.GeospatialUtilities
 						}
 						else if (rampCnt > 1)
 						{
-							// Each pass appends the same full attribute lists again, so the lists
-							// grow to count times the number of XML entries.
-							for (int i = 0; i != rampCnt; i++)
-							{	
-								aLColor.AddRange(rXml.GetAttributes("LowerColor","red"));
-								aLColor.AddRange(rXml.GetAttributes("LowerColor","green"));
-								aLColor.AddRange(rXml.GetAttributes("LowerColor","blue"));
-								aUColor.AddRange(rXml.GetAttributes("UpperColor","red"));
-								aUColor.AddRange(rXml.GetAttributes("UpperColor","green"));
-								aUColor.AddRange(rXml.GetAttributes("UpperColor","blue"));
-							}
+							// The lists hold every ramp's red values, then green, then blue.
+							aLColor.AddRange(rXml.GetAttributes("LowerColor","red"));
+							aLColor.AddRange(rXml.GetAttributes("LowerColor","green"));
+							aLColor.AddRange(rXml.GetAttributes("LowerColor","blue"));
+							aUColor.AddRange(rXml.GetAttributes("UpperColor","red"));
+							aUColor.AddRange(rXml.GetAttributes("UpperColor","green"));
+							aUColor.AddRange(rXml.GetAttributes("UpperColor","blue"));
 						}
 						break;
 					

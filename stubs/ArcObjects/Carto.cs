@@ -2,7 +2,7 @@
 // Maps with their layers (feature and group layers, enumerated by type UID) and active-view
 // events, feature layers with selections, definition queries and joins, the class-breaks,
 // unique-value and simple renderers with their legends, the table histogram and the basic
-// geoprocessor's merge.
+// geoprocessor's merge; standalone tables are kept in the map's list.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -248,6 +248,10 @@ namespace ESRI.ArcGIS.Carto
 		event IActiveViewEvents_ContentsChangedEventHandler ContentsChanged;
 	}
 
+	public interface IStandaloneTable { ITable Table { get; set; } }
+	public class StandaloneTableClass : IStandaloneTable { public ITable Table { get; set; } }
+	public interface IStandaloneTableCollection { void AddStandaloneTable(IStandaloneTable table); }
+
 	public interface IMap
 	{
 		string Name { get; set; }
@@ -266,9 +270,10 @@ namespace ESRI.ArcGIS.Carto
 	/// <summary>A map: its layers top first, as the table of contents shows them. Adding,
 	/// deleting and moving a layer raise ItemAdded, ItemDeleted and ItemReordered; the document's
 	/// UpdateContents raises ContentsChanged.</summary>
-	public class MapClass : IMap, IActiveView, IGraphicsContainer, IActiveViewEvents_Event
+	public class MapClass : IMap, IActiveView, IGraphicsContainer, IActiveViewEvents_Event, IStandaloneTableCollection
 	{
 		private readonly List<ILayer> layers = new List<ILayer>();
+		private readonly List<IStandaloneTable> tables = new List<IStandaloneTable>();
 		internal readonly List<IElement> elements = new List<IElement>();
 
 		public event IActiveViewEvents_ItemAddedEventHandler ItemAdded;
@@ -299,6 +304,7 @@ namespace ESRI.ArcGIS.Carto
 		}
 
 		public void AddLayer(ILayer layer) { layers.Insert(0, layer); if (ItemAdded != null) ItemAdded(layer); }
+		public void AddStandaloneTable(IStandaloneTable table) { tables.Add(table); }
 
 		public void DeleteLayer(ILayer layer)
 		{
